@@ -43,8 +43,8 @@ namespace MiriLia
             Size oldSize = new Size(Parent.chart.Size.Width, Parent.chart.Size.Height);
             Parent.chart.Size = new Size(width, height);
             string path = Parent.ShowSaveFileDialog("Bitmap(*.bmp)|*.bmp");
-            // An empty path is treated as a cancelled save.
-            if (path == string.Empty)
+            // A null path is a cancelled save.
+            if (path == null)
             {
                 Parent.chart.Size = oldSize;
                 Close();

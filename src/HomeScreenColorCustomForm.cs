@@ -174,20 +174,20 @@ namespace MiriLia
             InitializeComponent();
             // The paths are built from the current working directory, so the res folder must be
             // found relative to it.
-            HomeScreen1Bitmap = new Bitmap(System.Environment.CurrentDirectory + "\\res\\Theme\\1.bmp");
+            HomeScreen1Bitmap = new Bitmap(Path.Combine(System.Environment.CurrentDirectory, "res", "Theme", "1.bmp"));
             HomeScreen1PictureBox.Image = HomeScreen1Bitmap;
             HomeScreen1PictureBox.SizeMode = PictureBoxSizeMode.StretchImage;
-            HomeScreen2Bitmap = new Bitmap(System.Environment.CurrentDirectory + "\\res\\Theme\\2.bmp");
+            HomeScreen2Bitmap = new Bitmap(Path.Combine(System.Environment.CurrentDirectory, "res", "Theme", "2.bmp"));
             HomeScreen2PictureBox.Image = HomeScreen2Bitmap;
             HomeScreen2PictureBox.SizeMode = PictureBoxSizeMode.StretchImage;
-            HomeScreen3Bitmap = new Bitmap(System.Environment.CurrentDirectory + "\\res\\Theme\\3.bmp");
+            HomeScreen3Bitmap = new Bitmap(Path.Combine(System.Environment.CurrentDirectory, "res", "Theme", "3.bmp"));
             HomeScreen3PictureBox.Image = HomeScreen3Bitmap;
             HomeScreen3PictureBox.SizeMode = PictureBoxSizeMode.StretchImage;
-            HomeScreen4Bitmap = new Bitmap(System.Environment.CurrentDirectory + "\\res\\Theme\\4.bmp");
+            HomeScreen4Bitmap = new Bitmap(Path.Combine(System.Environment.CurrentDirectory, "res", "Theme", "4.bmp"));
             HomeScreen4PictureBox.Image = HomeScreen4Bitmap;
             HomeScreen4PictureBox.SizeMode = PictureBoxSizeMode.StretchImage;
 
-            ClockScreenBitmap = new Bitmap(System.Environment.CurrentDirectory + "\\res\\Theme\\Clock.bmp");
+            ClockScreenBitmap = new Bitmap(Path.Combine(System.Environment.CurrentDirectory, "res", "Theme", "Clock.bmp"));
             TimeScreenPictureBox.Image = ClockScreenBitmap;
             TimeScreenPictureBox.SizeMode = PictureBoxSizeMode.StretchImage;
             // Must come after the bitmaps are loaded and InitializeComponent has run. Setting the

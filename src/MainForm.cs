@@ -176,7 +176,7 @@ namespace MiriLia
 
             pictureBox1.Parent = chart;
             pictureBox1.Location = new Point(575, 525);
-            pictureBox1.Image = Image.FromFile(System.Environment.CurrentDirectory + "\\res\\Logo\\" + AppSettings.LogoImage);
+            pictureBox1.Image = Image.FromFile(Path.Combine(System.Environment.CurrentDirectory, "res", "Logo", AppSettings.LogoImage));
             RecordOpen = false;
             System.AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(CurrentDomain_UnhandledException);
 
@@ -204,9 +204,10 @@ namespace MiriLia
             waitingTimer.AutoReset = true;
             waitingTimer.Enabled = true;
 
+            // Assigned before AutoDetect starts, because its status machine calls mainForm.Invoke.
+            mainForm = this;
             AutoDetectDevice = new Thread(new ThreadStart(AutoDetect));
             onlineRecord = new OnlineRecord(chart, this);
-            AutoDetectDevice.Start();
 
             this.Opacity = 1;
             this.InitList();
@@ -215,13 +216,14 @@ namespace MiriLia
             this.Show();
             this.ShowInTaskbar = true;
             this.WindowState = FormWindowState.Normal;
+            // Started once the window handle exists: the status machine invokes on this form.
+            AutoDetectDevice.Start();
 
             USBMeterUpdate_Thread = new Thread(new ThreadStart(USBMeter_Update_Thread));
             USBMeterUpdate_Thread.Start();
             GetOfflineDataList_Button.Enabled = false;
 
             DeviceScreenShot = new Screenshot(ScreenshotPictureBox);
-            mainForm = this;
 
             // Started only after mainForm is assigned, because the status machine calls
             // mainForm.Invoke.
@@ -1294,8 +1296,8 @@ namespace MiriLia
             prevPosition = pos;
 
             int index = chart.HitTest(pos.X, pos.Y, ChartElementType.DataPoint).PointIndex;
-            // Both a miss (-1) and the first point (index 0) take the N/A branch.
-            if(index>0)
+            // A miss (-1) takes the N/A branch.
+            if(index>=0)
             {
                 chart.ChartAreas[0].CursorX.Interval = 0d;
                 chart.ChartAreas[0].CursorX.LineColor = Color.DarkCyan;

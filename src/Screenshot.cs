@@ -12,7 +12,7 @@ namespace MiriLia
         private PictureBox PictureBoxForOutput;
 
         private Bitmap BMP = new Bitmap(128, 128);
-        private ushort[] ColorTable = new ushort[16] {
+        private static readonly ushort[] ColorTable = new ushort[16] {
             0x00F8,0x1f00,0xE007,0xFF07,
             0x0000,0xFFFF,0x1FF8,0x88FE,
             0xEB5A,0xE0FF,0xEF07,0x8EFB,
@@ -36,7 +36,15 @@ namespace MiriLia
             }
         }
 
-        private Color RGB565ToRGB888(ushort my565Color)
+        /// <summary>
+        /// The meter's colour for palette index 0-15, the same table the screen dump uses.
+        /// </summary>
+        public static Color GetPaletteColor(int index)
+        {
+            return RGB565ToRGB888(ColorTable[index]);
+        }
+
+        private static Color RGB565ToRGB888(ushort my565Color)
         {
             byte lowbyte = (byte)(my565Color & 0xff);
             byte highbyte = (byte)((my565Color & 0xff00) >> 8);

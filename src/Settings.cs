@@ -7,9 +7,8 @@ namespace MiriLia
     public class Settings
     {
         /// <summary>
-        /// Writes go through this object while reads go through ConfigurationManager.AppSettings,
-        /// so every save is followed by RefreshSection; without it later reads return the cached
-        /// section.
+        /// Reads and writes both go through this object: under Mono, RefreshSection does not reload
+        /// ConfigurationManager.AppSettings, so a key written here would read back as null.
         /// </summary>
         private Configuration Config;
 
@@ -44,7 +43,7 @@ namespace MiriLia
         {
             // Adds the default only when the key is absent; an existing value, even an empty one,
             // is kept.
-            if (ConfigurationManager.AppSettings[key] == null)
+            if (Config.AppSettings.Settings[key] == null)
             {
                 Config.AppSettings.Settings.Add(key, defaultValue);
                 Config.Save(ConfigurationSaveMode.Modified);
@@ -61,7 +60,7 @@ namespace MiriLia
         private bool GetBooleanSetting(string key, bool defaultVal)
         {
             CreateKeyIfNotExist(key, defaultVal.ToString());
-            var drabetorMode = ConfigurationManager.AppSettings[key];
+            var drabetorMode = Config.AppSettings.Settings[key].Value;
             // Only the exact text "True" reads as true; "true", "1", empty or anything else reads
             // as false. bool.ToString writes "True"/"False", so stored defaults match.
             if (drabetorMode == "True")
@@ -103,7 +102,7 @@ namespace MiriLia
             CreateKeyIfNotExist(key, value);
             // The default applies only when the key is absent; otherwise the stored text is
             // returned unchecked.
-            return ConfigurationManager.AppSettings[key];
+            return Config.AppSettings.Settings[key].Value;
         }
         /// <summary>
         /// 设置string类型配置项
