@@ -8,6 +8,9 @@
 // It prints "ready PORT" when the port can be opened, and removes the link on Ctrl-C, SIGTERM or
 // SIGHUP (a link left by a killed run is replaced at the next start).
 //
+// The program's mono must preload libptymodem.so (built beside this exe from ptymodem.c), or
+// Mono's SerialPort.Open fails on any pseudo-terminal.
+//
 // The options are in Help below (also printed by --help).
 using System;
 using System.Collections.Generic;
@@ -54,7 +57,9 @@ last one (without --pd-loop) a bus-info frame every 500 ms. ""Exit PD Listen"" s
 and 100 ms later sends ""Exited"".
 ""Reboot"" takes the port away (link removed, open handles get I/O errors) for 2 s, then it comes
 back. ""Enter Boot"" takes it away for good and the stand-in exits (status 0).
-Stdout: ""ready PORT"" when the port is there, ""gone PORT (why)"" when it goes away.";
+Stdout: ""ready PORT"" when the port is there, ""gone PORT (why)"" when it goes away.
+Run the program with LD_PRELOAD=<this folder>/libptymodem.so: without it Mono's SerialPort.Open
+fails on the pseudo-terminal (""Inappropriate ioctl for device""; see ptymodem.c).";
 
         public string Port = "/dev/ttyACM0", FwVersion = "1.79.0", Out;
         public float Voltage, Current, DP, DM;
