@@ -41,7 +41,7 @@ namespace MiriLia.Tests
     /// port name of its own. The program kills its process when the main window closes, so it is
     /// never closed here; both collections share it.
     /// </summary>
-    public sealed class AppFixture
+    public sealed class AppFixture : IDisposable
     {
         public static readonly string Port = Environment.GetEnvironmentVariable("MIRILIA_TEST_PORT") ?? "/dev/ttyACM47";
         public static readonly string Dir = Path.Combine(Path.GetTempPath(), "mirilia-tests-" + Process.GetCurrentProcess().Id);
@@ -53,10 +53,18 @@ namespace MiriLia.Tests
             lock (Dir)
             {
                 if (Main != null)
+                {
+                    // The collection that ran before stopped the stand-in.
+                    if (meter.HasExited)
+                        StartMeter();
+                    WaitUntil(() => Get<bool>("DeviceConnected"), 60000, "connect");
                     return;
+                }
                 Directory.CreateDirectory(Dir);
                 Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
-                AppDomain.CurrentDomain.ProcessExit += (s, e) => StopMeter();
+                // A stand-in left on this port by an earlier run that was cut short.
+                Process.Start("pkill", "-TERM -f \"MeterDevice.exe --port " + Port + " \"").WaitForExit();
+                Thread.Sleep(500);
                 StartMeter();
                 var created = new ManualResetEvent(false);
                 var ui = new Thread(() =>
@@ -71,6 +79,14 @@ namespace MiriLia.Tests
                 created.WaitOne();
                 WaitUntil(() => Get<bool>("DeviceConnected"), 60000, "connect");
             }
+        }
+
+        /// <summary>
+        /// Each collection stops the stand-in when it ends, so none is left running.
+        /// </summary>
+        public void Dispose()
+        {
+            StopMeter();
         }
 
         public static string TempFile(string name)
