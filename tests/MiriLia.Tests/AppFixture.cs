@@ -57,7 +57,7 @@ namespace MiriLia.Tests
                     // The collection that ran before stopped the stand-in.
                     if (meter.HasExited)
                         StartMeter();
-                    WaitUntil(() => Get<bool>("DeviceConnected"), 60000, "connect");
+                    WaitForConnection();
                     return;
                 }
                 Directory.CreateDirectory(Dir);
@@ -77,7 +77,23 @@ namespace MiriLia.Tests
                 ui.IsBackground = true;
                 ui.Start();
                 created.WaitOne();
+                WaitForConnection();
+            }
+        }
+
+        /// <summary>
+        /// Waits until the program is connected to the stand-in; on a timeout the program's own
+        /// scan log tells why.
+        /// </summary>
+        public static void WaitForConnection()
+        {
+            try
+            {
                 WaitUntil(() => Get<bool>("DeviceConnected"), 60000, "connect");
+            }
+            catch (TimeoutException)
+            {
+                throw new TimeoutException("not connected; scan log:\n" + ((AppLog)Member(Main, "applicationLog")).GetLogString());
             }
         }
 
@@ -140,7 +156,7 @@ namespace MiriLia.Tests
             StopMeter();
             WaitUntil(() => !Get<bool>("DeviceConnected"), 20000, "disconnect");
             StartMeter(options);
-            WaitUntil(() => Get<bool>("DeviceConnected"), 60000, "reconnect");
+            WaitForConnection();
         }
 
         /// <summary>
