@@ -1104,15 +1104,16 @@ namespace MiriLia
                 captrueTimeInSec = i * CurrentReadRecordHeader.RecordFrequency;
                 locationIndexInSec = i + 1;
 
+                // Running totals up to this point, so the first is zero and the last equals the
+                // final totals. The cursor readout and CSV export divide these by the final totals
+                // to get percentages.
+                EnergyRecordTab[i] = Energy;
+                CapacityRecordTab[i] = Capacity;
+
                 // At 2 A and frequency 2 a point adds 2 / 1800, about 0.00111 Ah. Energy adds
                 // current times voltage over the same divisor, in Wh.
                 Capacity += meter_current / onesecTime;
                 Energy += meter_current * meter_voltage / onesecTime;
-
-                // Running totals per point. The cursor readout and CSV export divide these by the
-                // final totals to get percentages.
-                EnergyRecordTab[i] = Energy;
-                CapacityRecordTab[i] = Capacity;
 
                 chart.Series["电压"].Points.AddXY(Fuck, meter_voltage);
                 chart.Series["电流"].Points.AddXY(Fuck, meter_current);
@@ -1322,7 +1323,7 @@ namespace MiriLia
                 }
                 else
                 {
-                    // Shares are relative to the final totals, so the last point reads about 100%.
+                    // Shares are relative to the final totals, so the last point reads 100%.
                     energy_proportion = EnergyRecordTab[index] / Energy;
                     capacity_proportion = CapacityRecordTab[index] / Capacity;
                     // Elapsed time is the point index times the seconds per point.

@@ -259,6 +259,9 @@ namespace MiriLia
                     {
                         DetailedStatus = MainForm.OnlineRecordStatus.Running;
                         ParentForm.UpdateOnlineRecordStatus(DetailedStatus);
+                        // The pacing restarts here, so the first sample is not followed by a
+                        // second one in the same second.
+                        prevSecond = DateTime.Now.Second;
                     }
                 }
             

@@ -104,11 +104,11 @@ namespace MiriLia
             }
             this.IsHardResetMessage = false;
 
-            // Any nonzero top nibble counts as a data message. The count is the whole nibble
-            // 0xF000 shifted down, so it spans 0 to 15. Example: 0x1161 gives one object.
+            // Any nonzero top nibble counts as a data message. The count is bits 12-14 (bit 15
+            // is the Extended flag), so it spans 0 to 7. Example: 0x1161 gives one object.
             if ((this.MessageHeader & 0xF000) > 0)
             {
-                this.PacketObjectNum = (ushort)((this.MessageHeader & 0xF000) >> 12);
+                this.PacketObjectNum = (ushort)((this.MessageHeader & 0x7000) >> 12);
                 this.IsDataMessage = true;
             }
             else
@@ -1063,7 +1063,7 @@ namespace MiriLia
                 {
                     descript += "Structured ";
                     var svid = (vdo & 0xFFFF0000) >> 16;
-                    var sver = (vdo & 0x00003000) >> 13;
+                    var sver = (vdo & 0x00006000) >> 13;
                     var cmd = (vdo & 0x000000C0) >> 6;
                     var val = (vdo & 0x0000001F);
                     // The version field is stored as zero-based, so 0 prints as V1.
