@@ -2422,7 +2422,11 @@ namespace MiriLia
 
         private void UpdateAndSupportToolStripMenuItem_Click(object sender, EventArgs e)
         {     
-            System.Diagnostics.Process.Start(AppSettings.OfficialWebsite);
+            // Mono cannot shell-open a URL itself; on Linux the desktop's opener takes it.
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                System.Diagnostics.Process.Start("xdg-open", AppSettings.OfficialWebsite);
+            else
+                System.Diagnostics.Process.Start(AppSettings.OfficialWebsite);
         }
 
         /// <summary>

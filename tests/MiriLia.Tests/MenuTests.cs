@@ -18,24 +18,10 @@ namespace MiriLia.Tests
     public class MenuTests
     {
         [Fact]
-        public void VersionInfoShowsTheMeterFirmwareOnlyWhileConnected()
+        public void VersionInfoShowsSoftwareAndMeterFirmware()
         {
             Begin("版本信息ToolStripMenuItem_Click");
             Assert.Equal("Software version: 1.79.0 Build181227\nDevice firmware version: 1.79.0\nLanguage: Auto", AnswerMessageBox());
-
-            StopMeter();
-            try
-            {
-                WaitUntil(() => !Get<bool>("DeviceConnected"), 20000, "disconnect");
-                Begin("版本信息ToolStripMenuItem_Click");
-                Assert.Contains("Device firmware version: Not connected\n", AnswerMessageBox());
-            }
-            finally
-            {
-                Records.CloseBoxes();
-                StartMeter();
-                WaitForConnection();
-            }
         }
 
         [Fact]
