@@ -149,6 +149,7 @@ namespace MiriLia.Tests
         [InlineData(0x1161, 1, 0, PDMessageHeaderRevision.Rev2, PDMessagePowerRole.Source, PDMessageDataRole.DFP)]
         [InlineData(0x0041, 0, 0, PDMessageHeaderRevision.Rev2, PDMessagePowerRole.Sink, PDMessageDataRole.UFP)]
         [InlineData(0x7FAF, 7, 7, PDMessageHeaderRevision.Rev3, PDMessagePowerRole.Source, PDMessageDataRole.DFP)]
+        [InlineData(0x9161, 1, 0, PDMessageHeaderRevision.Rev2, PDMessagePowerRole.Source, PDMessageDataRole.DFP)]
         [InlineData(0x0207, 0, 1, PDMessageHeaderRevision.Rev1, PDMessagePowerRole.Sink, PDMessageDataRole.UFP)]
         [InlineData(0x03C3, 0, 1, PDMessageHeaderRevision.Unknown, PDMessagePowerRole.Source, PDMessageDataRole.UFP)]
         public void HeaderFieldsComeFromTheirBits(int header, int objects, int id, PDMessageHeaderRevision revision, PDMessagePowerRole power, PDMessageDataRole data)
@@ -227,6 +228,7 @@ namespace MiriLia.Tests
         [Theory]
         [InlineData(0xFF008001U, "Structured V1 SVID:FF00 Cmd:REQ Discover_Identity", "SVID:0xFF00|True|Version 1.0|Object0 referred|REQ|Discover_Identity")]
         [InlineData(0xFF01A142U, "Structured V2 SVID:FF01 Cmd:ACK Discover_SVIDs", "SVID:0xFF01|True|Version 2.0|Object1 referred|ACK|Discover_SVIDs")]
+        [InlineData(0xFF00C001U, "Structured V3 SVID:FF00 Cmd:REQ Discover_Identity", "SVID:0xFF00|True|Reserved|Object0 referred|REQ|Discover_Identity")]
         [InlineData(0xFF018083U, "Structured V1 SVID:FF01 Cmd:NAK Discover_Modes", "SVID:0xFF01|True|Version 1.0|Object0 referred|NAK|Discover_Modes")]
         [InlineData(0xFF0182C4U, "Structured V1 SVID:FF01 Cmd:BUSY Enter_Mode", "SVID:0xFF01|True|Version 1.0|Object2 referred|BUSY|Enter_Mode")]
         [InlineData(0xFF018007U, "Structured V1 SVID:FF01 Cmd:REQ Unknown ", "SVID:0xFF01|True|Version 1.0|Object0 referred|REQ|Reserved")]
