@@ -70,11 +70,6 @@ namespace MiriLia
                 return;
             }
             int index = PDPacketsListView.SelectedIndices[0];
-            if (index >= parent.PacketsBuff.Length || parent.PacketsBuff[index] == null)
-            {
-                Clear_Packet_Detail();
-                return;
-            }
             Show_Packet_Detail(new PDPacket(parent.PacketsBuff[index], parent.resourceManager));
         }
 
@@ -102,16 +97,7 @@ namespace MiriLia
         /// </summary>
         private void Show_Data_Object(PDPacket packet, int n)
         {
-            uint dataObject;
-            try
-            {
-                dataObject = packet.GetDataObject(n);
-            }
-            catch (IndexOutOfRangeException)
-            {
-                // A header may claim more objects than the 40-byte frame holds.
-                return;
-            }
+            uint dataObject = packet.GetDataObject(n);
             string description = "";
             ListViewItem[] fields = null;
             switch (packet.MessageType)

@@ -117,11 +117,7 @@ namespace MiriLia.Tests
         public static void StartMeter(params string[] options)
         {
             if (options.Length == 0)
-            {
-                options = new[] { "--voltage", "5.1", "--current", "1.2", "--dp", "0.6", "--dm", "0.5",
-                    "--record", "0=2024-05-01T12:00:00,2," + WriteRecordCsv("rec0.csv", 100),
-                    "--record", "2=2024-05-02T08:30:15,1," + WriteRecordCsv("rec2.csv", 10) };
-            }
+                options = DefaultOptions();
             string exe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
                 "../../../../../stubs/MeterDevice/bin/Debug/net48/MeterDevice.exe"));
             var info = new ProcessStartInfo("mono", "\"" + exe + "\" --port " + Port + " --out \"" + Dir + "\" "
@@ -134,6 +130,16 @@ namespace MiriLia.Tests
             {
             }
             Assert.NotNull(line);
+        }
+
+        /// <summary>
+        /// The stand-in's default data (reading, record slots 0 and 2) plus other options.
+        /// </summary>
+        public static string[] DefaultOptions(params string[] more)
+        {
+            return new[] { "--voltage", "5.1", "--current", "1.2", "--dp", "0.6", "--dm", "0.5",
+                "--record", "0=2024-05-01T12:00:00,2," + WriteRecordCsv("rec0.csv", 100),
+                "--record", "2=2024-05-02T08:30:15,1," + WriteRecordCsv("rec2.csv", 10) }.Concat(more).ToArray();
         }
 
         /// <summary>
@@ -249,6 +255,22 @@ namespace MiriLia.Tests
         public static void Begin(string method)
         {
             Main.BeginInvoke((Action)(() => Invoke(Main, method, null, EventArgs.Empty)));
+        }
+
+        /// <summary>
+        /// Clicks a handler of another window without waiting.
+        /// </summary>
+        public static void BeginOn(Form form, string handler)
+        {
+            form.BeginInvoke((Action)(() => Invoke(form, handler, null, EventArgs.Empty)));
+        }
+
+        /// <summary>
+        /// The text of a control of the main window.
+        /// </summary>
+        public static string Text(string control)
+        {
+            return Ui(() => Get<Control>(control).Text);
         }
 
         public static void Click(string method)

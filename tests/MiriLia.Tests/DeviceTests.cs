@@ -18,11 +18,6 @@ namespace MiriLia.Tests
     /// </summary>
     internal static class Dev
     {
-        public static string Text(string control)
-        {
-            return Ui(() => Get<Control>(control).Text);
-        }
-
         public static string Res(string key)
         {
             return Main.resourceManager.GetString(key);
@@ -45,22 +40,9 @@ namespace MiriLia.Tests
             return double.Parse(Regex.Match(text, @"\d+[.,]\d+").Value.Replace(',', '.'), CultureInfo.InvariantCulture);
         }
 
-        public static void BeginOn(Form form, string handler)
-        {
-            form.BeginInvoke((Action)(() => AppFixture.Invoke(form, handler, null, EventArgs.Empty)));
-        }
-
         public static ListViewItem[] Slots()
         {
             return Ui(() => Get<ListView>("listView1").Items.Cast<ListViewItem>().ToArray());
-        }
-
-        /// <summary>The fixture's default stand-in options plus others.</summary>
-        public static string[] DefaultOptions(params string[] more)
-        {
-            return new[] { "--voltage", "5.1", "--current", "1.2", "--dp", "0.6", "--dm", "0.5",
-                "--record", "0=2024-05-01T12:00:00,2," + WriteRecordCsv("rec0.csv", 100),
-                "--record", "2=2024-05-02T08:30:15,1," + WriteRecordCsv("rec2.csv", 10) }.Concat(more).ToArray();
         }
     }
 
@@ -78,7 +60,7 @@ namespace MiriLia.Tests
             int mark = MeterCommands().Length;
             try
             {
-                StartMeter(Dev.DefaultOptions("--fw-version", "0.0.1"));
+                StartMeter(DefaultOptions("--fw-version", "0.0.1"));
                 Assert.Equal(Dev.Res("SWFWVersionMismatchHint"), AnswerMessageBox());
                 WaitUntil(Dev.Connected, 20000, "connect");
                 Assert.Equal("0.0.1", Get<string>("FWVersion"));
@@ -100,11 +82,11 @@ namespace MiriLia.Tests
             try
             {
                 RestartMeter("--voltage", "20", "--current", "2.5", "--dp", "1.25", "--dm", "0.3");
-                WaitUntil(() => Dev.Text("VoltageLabel") == string.Format("{0:00.000}V", 20.0), 10000, "voltage");
-                Assert.Equal(string.Format("{0:0.0000}A", 2.5), Dev.Text("CurrentLabel"));
-                Assert.Equal(string.Format("{0:00.000}W", 50.0), Dev.Text("PowerLabel"));
-                Assert.Equal(string.Format("D+ {0:0.00}V", 1.25), Dev.Text("DPLabel"));
-                Assert.Equal(string.Format("D- {0:0.00}V", 0.3), Dev.Text("DMLabel"));
+                WaitUntil(() => Text("VoltageLabel") == string.Format("{0:00.000}V", 20.0), 10000, "voltage");
+                Assert.Equal(string.Format("{0:0.0000}A", 2.5), Text("CurrentLabel"));
+                Assert.Equal(string.Format("{0:00.000}W", 50.0), Text("PowerLabel"));
+                Assert.Equal(string.Format("D+ {0:0.00}V", 1.25), Text("DPLabel"));
+                Assert.Equal(string.Format("D- {0:0.00}V", 0.3), Text("DMLabel"));
             }
             finally
             {
@@ -153,12 +135,12 @@ namespace MiriLia.Tests
             double energy = rows.Take(rows.Length - 1).Sum(r => r[0] * r[1]) / 1800;
             Assert.Equal(rows.Select(r => r[0]), Ui(() => Main.chart.Series["电压"].Points.Select(p => Math.Round(p.YValues[0], 3)).ToArray()));
             Assert.Equal(rows.Select(r => r[1]), Ui(() => Main.chart.Series["电流"].Points.Select(p => Math.Round(p.YValues[0], 4)).ToArray()));
-            Assert.Equal(string.Format(Dev.Res("RecordMetadataxSecPerPoint"), 2), Dev.Text("RecordInfoPointIntervalLabel"));
-            Assert.Equal(string.Format(Dev.Res("RecordMetadataLengthxPoints"), 100), Dev.Text("RecordInfoPointNumLabel"));
-            Assert.Equal(capacity, Dev.Number(Dev.Text("RecordSummaryCapacityLabel")), 6e-5);
-            Assert.Equal(energy, Dev.Number(Dev.Text("RecordSummaryEnergyLabel")), 6e-5);
-            Assert.Equal(energy / capacity, Dev.Number(Dev.Text("RecordSummaryPlatformVoltageLabel")), 6e-4);
-            Assert.Equal(string.Format(Dev.Res("RecordSummaryDataTimeLengthxDay"), 0) + "00:03:18", Dev.Text("RecordSummaryLastingTimeLabel"));
+            Assert.Equal(string.Format(Dev.Res("RecordMetadataxSecPerPoint"), 2), Text("RecordInfoPointIntervalLabel"));
+            Assert.Equal(string.Format(Dev.Res("RecordMetadataLengthxPoints"), 100), Text("RecordInfoPointNumLabel"));
+            Assert.Equal(capacity, Dev.Number(Text("RecordSummaryCapacityLabel")), 6e-5);
+            Assert.Equal(energy, Dev.Number(Text("RecordSummaryEnergyLabel")), 6e-5);
+            Assert.Equal(energy / capacity, Dev.Number(Text("RecordSummaryPlatformVoltageLabel")), 6e-4);
+            Assert.Equal(string.Format(Dev.Res("RecordSummaryDataTimeLengthxDay"), 0) + "00:03:18", Text("RecordSummaryLastingTimeLabel"));
         }
 
         [Fact]
@@ -242,18 +224,18 @@ namespace MiriLia.Tests
             {
                 foreach (string refused in new[] { small, rgb })
                 {
-                    Dev.BeginOn(form, "LoadImageButton_Click");
+                    BeginOn(form, "LoadImageButton_Click");
                     AnswerFileDialog(refused);
                     Assert.Equal("Resolution mismatches or the image is not in 256 color format", AnswerMessageBox());
                     WaitUntil(() => form.Invoke((Func<object>)(() => Member(form, "BitMap"))) == null, 5000, "image dropped");
                 }
-                Dev.BeginOn(form, "LoadImageButton_Click");
+                BeginOn(form, "LoadImageButton_Click");
                 AnswerFileDialog(good);
                 WaitUntil(() => form.Invoke((Func<object>)(() => ((PictureBox)Member(form, "pictureBox1")).Image)) != null, 5000, "logo shown");
 
                 form.Invoke((Action)(() => ((TextBox)Member(form, "StartupTimeTextBox")).Text = "1500"));
                 int mark = MeterCommands().Length;
-                Dev.BeginOn(form, "WriteImageButton_Click");
+                BeginOn(form, "WriteImageButton_Click");
                 Assert.Equal(Dev.Res("OperationSuccess"), AnswerMessageBox());
                 // "Reboot" takes the meter away for 2 s; the program finds it again.
                 WaitUntil(() => !Dev.Connected(), 10000, "reboot");
@@ -263,7 +245,7 @@ namespace MiriLia.Tests
                 Assert.Equal("1500", File.ReadAllText(TempFile("startup.txt")).Trim());
 
                 mark = MeterCommands().Length;
-                Dev.BeginOn(form, "DisableCustomImageButton_Click");
+                BeginOn(form, "DisableCustomImageButton_Click");
                 Assert.Equal(Dev.Res("OperationSuccess"), AnswerMessageBox());
                 Assert.Equal(new[] { "Disable CustomLogo" }, Dev.CommandsSince(mark));
             }
@@ -289,7 +271,7 @@ namespace MiriLia.Tests
                     return box.SelectedIndex = (box.SelectedIndex + 3) % 16;
                 }));
                 int mark = MeterCommands().Length;
-                Dev.BeginOn(form, "ApplyButton_Click");
+                BeginOn(form, "ApplyButton_Click");
                 Assert.Equal(Dev.Res("OperationSuccess"), AnswerMessageBox());
                 Assert.Equal(new[] { "CustomTheme 0", "Write Theme", "CustomTheme 1" }, Dev.CommandsSince(mark));
                 byte[] sent = File.ReadAllBytes(TempFile("theme.bin"));

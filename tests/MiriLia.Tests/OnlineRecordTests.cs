@@ -16,7 +16,7 @@ namespace MiriLia.Tests
 
         public OnlineRecordTests()
         {
-            saved = Fields.Select(Dev.Text).ToArray();
+            saved = Fields.Select(Text).ToArray();
         }
 
         public void Dispose()
@@ -78,12 +78,12 @@ namespace MiriLia.Tests
                 Ready(i => i < 0.5f);
                 Settings("500", "100", "1", "2");
                 Click("StartRecordButton_Click");
-                Assert.Equal(Dev.Res("StopRecordButtonText"), Dev.Text("StartRecordButton"));
+                Assert.Equal(Dev.Res("StopRecordButtonText"), Text("StartRecordButton"));
                 // While the reading stays below the start current the record waits, empty.
                 int waited = 0;
                 for (var until = DateTime.Now.AddSeconds(8); DateTime.Now < until; waited++)
                 {
-                    string status = Dev.Text("OnlineRecordStatusLabel");
+                    string status = Text("OnlineRecordStatusLabel");
                     int samples = Samples();
                     if (Main.USBMeterData.Current >= 0.5f)
                         break;
@@ -93,7 +93,7 @@ namespace MiriLia.Tests
                 }
                 Assert.True(waited > 0);
 
-                WaitUntil(() => Dev.Text("OnlineRecordStatusLabel") == Status("Running"), 5000, "start current");
+                WaitUntil(() => Text("OnlineRecordStatusLabel") == Status("Running"), 5000, "start current");
                 // The chart follows the record while it runs.
                 WaitUntil(() => Currents().Length >= 2, 5000, "live chart");
                 Assert.True(Running());
@@ -103,11 +103,11 @@ namespace MiriLia.Tests
                 // Nothing before the start current; two low samples, the third stops.
                 Assert.Equal(1, currents[0], 3);
                 Assert.Equal(new[] { 0.02, 0.02 }, currents.Skip(currents.Count(c => c > 0.5)).Select(c => Math.Round(c, 3)));
-                Assert.Equal(Status("Stopped"), Dev.Text("OnlineRecordStatusLabel"));
-                Assert.Equal(Dev.Res("StartRecordButtonText"), Dev.Text("StartRecordButton"));
+                Assert.Equal(Status("Stopped"), Text("OnlineRecordStatusLabel"));
+                Assert.Equal(Dev.Res("StartRecordButtonText"), Text("StartRecordButton"));
                 // The summary shows the last sample's totals, which cover the samples before it.
-                Assert.Equal(currents.Take(currents.Length - 1).Sum() / 3600, Dev.Number(Dev.Text("RecordSummaryCapacityLabel")), 6e-5);
-                Assert.Equal(string.Format(Dev.Res("RecordMetadataLengthxPoints"), currents.Length), Dev.Text("RecordInfoPointNumLabel"));
+                Assert.Equal(currents.Take(currents.Length - 1).Sum() / 3600, Dev.Number(Text("RecordSummaryCapacityLabel")), 6e-5);
+                Assert.Equal(string.Format(Dev.Res("RecordMetadataLengthxPoints"), currents.Length), Text("RecordInfoPointNumLabel"));
             }
             finally
             {
@@ -122,7 +122,7 @@ namespace MiriLia.Tests
             Begin("StartRecordButton_Click");
             Assert.Equal(Dev.Res("HintInvalidOnlineRecordSettings"), AnswerMessageBox());
             Assert.False(Running());
-            Assert.Equal(Dev.Res("StartRecordButtonText"), Dev.Text("StartRecordButton"));
+            Assert.Equal(Dev.Res("StartRecordButtonText"), Text("StartRecordButton"));
 
             // Timeout 0 h: the record ends after its first sample (the meter reads 1.2 A).
             Settings("100", "50", "0", "0");
@@ -130,7 +130,7 @@ namespace MiriLia.Tests
             Click("StartRecordButton_Click");
             WaitUntil(() => !Running(), 5000, "timeout");
             Assert.Equal(1, Samples());
-            Assert.Equal(Status("Stopped"), Dev.Text("OnlineRecordStatusLabel"));
+            Assert.Equal(Status("Stopped"), Text("OnlineRecordStatusLabel"));
 
             // The button stops a running record: no sample follows.
             Settings("100", "50", "1", "0");
@@ -138,8 +138,8 @@ namespace MiriLia.Tests
             WaitUntil(() => Currents().Length >= 1, 5000, "first sample");
             Click("StartRecordButton_Click");
             Assert.False(Running());
-            Assert.Equal(Status("Stopped"), Dev.Text("OnlineRecordStatusLabel"));
-            Assert.Equal(Dev.Res("StartRecordButtonText"), Dev.Text("StartRecordButton"));
+            Assert.Equal(Status("Stopped"), Text("OnlineRecordStatusLabel"));
+            Assert.Equal(Dev.Res("StartRecordButtonText"), Text("StartRecordButton"));
             int count = Samples();
             Thread.Sleep(1500);
             Assert.Equal(count, Samples());
@@ -172,8 +172,8 @@ namespace MiriLia.Tests
                 WaitUntil(() => Currents().Length >= 1, 5000, "first sample");
                 StopMeter();
                 stopped = true;
-                WaitUntil(() => !Running() && Dev.Text("OnlineRecordStatusLabel") == Status("Stopped"), 10000, "record stopped");
-                Assert.Equal(Dev.Res("StartRecordButtonText"), Dev.Text("StartRecordButton"));
+                WaitUntil(() => !Running() && Text("OnlineRecordStatusLabel") == Status("Stopped"), 10000, "record stopped");
+                Assert.Equal(Dev.Res("StartRecordButtonText"), Text("StartRecordButton"));
                 int count = Samples();
                 StartMeter();
                 stopped = false;

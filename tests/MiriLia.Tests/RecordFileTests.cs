@@ -56,11 +56,6 @@ namespace MiriLia.Tests
             return WriteOnline("online.DrabetorRecordOL", new[] { 5.0f, 1f, 0f, 0f }, new[] { 5.1f, 2f, 0.5f, 2.5f }, new[] { 5.2f, 3f, 1.5f, 7.6f });
         }
 
-        public static string Text(string label)
-        {
-            return Ui(() => Get<Control>(label).Text);
-        }
-
         /// <summary>
         /// Record > Open with the file, waiting until the record info shows it.
         /// </summary>
@@ -111,12 +106,12 @@ namespace MiriLia.Tests
         {
             // Three points of 5 V at 1 A, 2 s apart: the totals leave out the last point.
             Records.Open(Records.WriteOffline("open.DrabetorRecord", new ushort[] { 5000, 5000, 5000 }, new ushort[] { 10000, 10000, 10000 }, 2));
-            Assert.Equal("Length: 3 points", Records.Text("RecordInfoPointNumLabel"));
+            Assert.Equal("Length: 3 points", Text("RecordInfoPointNumLabel"));
             Assert.Equal(3, Ui(() => Main.chart.Series["电压"].Points.Count));
-            Assert.Equal("Capacity: 0.0011Ah", Records.Text("RecordSummaryCapacityLabel"));
-            Assert.Equal("Energy: 0.0056Wh", Records.Text("RecordSummaryEnergyLabel"));
-            Assert.Equal("Average voltage: 5.000V", Records.Text("RecordSummaryPlatformVoltageLabel"));
-            Assert.Equal("Duration: 0 d 00:00:04", Records.Text("RecordSummaryLastingTimeLabel"));
+            Assert.Equal("Capacity: 0.0011Ah", Text("RecordSummaryCapacityLabel"));
+            Assert.Equal("Energy: 0.0056Wh", Text("RecordSummaryEnergyLabel"));
+            Assert.Equal("Average voltage: 5.000V", Text("RecordSummaryPlatformVoltageLabel"));
+            Assert.Equal("Duration: 0 d 00:00:04", Text("RecordSummaryLastingTimeLabel"));
         }
 
         [Fact]
@@ -126,12 +121,12 @@ namespace MiriLia.Tests
             Assert.True(Get<bool>("IsChartPrintedByOnlineRecord"));
             Assert.Equal(new[] { 5.0, 5.1, 5.2 }, Ui(() => Main.chart.Series["电压"].Points.Select(p => Math.Round(p.YValues[0], 4)).ToArray()));
             Assert.Equal(new[] { 1.0, 2.0, 3.0 }, Ui(() => Main.chart.Series["电流"].Points.Select(p => Math.Round(p.YValues[0], 4)).ToArray()));
-            Assert.Equal("Length: 3 points", Records.Text("RecordInfoPointNumLabel"));
-            Assert.Equal("Interval: 1 s/point", Records.Text("RecordInfoPointIntervalLabel"));
-            Assert.Equal("Capacity: 1.5000Ah", Records.Text("RecordSummaryCapacityLabel"));
-            Assert.Equal("Energy: 7.6000Wh", Records.Text("RecordSummaryEnergyLabel"));
-            Assert.Equal("Average voltage: 5.067V", Records.Text("RecordSummaryPlatformVoltageLabel"));
-            Assert.Equal("Duration: 0 d 00:00:02", Records.Text("RecordSummaryLastingTimeLabel"));
+            Assert.Equal("Length: 3 points", Text("RecordInfoPointNumLabel"));
+            Assert.Equal("Interval: 1 s/point", Text("RecordInfoPointIntervalLabel"));
+            Assert.Equal("Capacity: 1.5000Ah", Text("RecordSummaryCapacityLabel"));
+            Assert.Equal("Energy: 7.6000Wh", Text("RecordSummaryEnergyLabel"));
+            Assert.Equal("Average voltage: 5.067V", Text("RecordSummaryPlatformVoltageLabel"));
+            Assert.Equal("Duration: 0 d 00:00:02", Text("RecordSummaryLastingTimeLabel"));
         }
 
         [Fact]
@@ -183,7 +178,7 @@ namespace MiriLia.Tests
         {
             // A current word of FFFF alone is a reading (6.5535 A), not the end.
             Records.Open(Records.WriteOffline("rules.DrabetorRecord", new ushort[] { 4930, 5170, 5000 }, new ushort[] { 12300, 0xFFFF, 15000 }, 43200));
-            Assert.Equal("Length: 3 points", Records.Text("RecordInfoPointNumLabel"));
+            Assert.Equal("Length: 3 points", Text("RecordInfoPointNumLabel"));
             Ui(() =>
             {
                 var area = Main.chart.ChartAreas[0];
@@ -195,11 +190,11 @@ namespace MiriLia.Tests
                 // Three points 43200 s apart: exactly one day still shows the time of day.
                 Assert.Equal("HH:mm:ss", area.AxisX.LabelStyle.Format);
             });
-            Assert.Equal("Duration: 1 d 00:00:00", Records.Text("RecordSummaryLastingTimeLabel"));
+            Assert.Equal("Duration: 1 d 00:00:00", Text("RecordSummaryLastingTimeLabel"));
 
             Records.Open(Records.WriteOffline("days.DrabetorRecord", new ushort[] { 5000, 5000, 5000 }, new ushort[] { 10000, 10000, 10000 }, 50000));
             Assert.Equal("dd HH:mm", Ui(() => Main.chart.ChartAreas[0].AxisX.LabelStyle.Format));
-            Assert.Equal("Duration: 1 d 03:46:40", Records.Text("RecordSummaryLastingTimeLabel"));
+            Assert.Equal("Duration: 1 d 03:46:40", Text("RecordSummaryLastingTimeLabel"));
         }
     }
 }

@@ -22,11 +22,6 @@ namespace MiriLia.Tests
             return ~crc;
         }
 
-        private static void BeginOn(Form form, string handler)
-        {
-            form.BeginInvoke((Action)(() => AppFixture.Invoke(form, handler, null, EventArgs.Empty)));
-        }
-
         [Fact]
         public void PreviewsFollowTheBoxesAndThemesExportImportAndReset()
         {
