@@ -1266,6 +1266,7 @@ namespace MiriLia
             ShowCurrentChart();
             RecordOpen = true;
             progressForm.Hide();
+            Focus();
         }
 
         #region View for Captured Data
@@ -1829,15 +1830,17 @@ namespace MiriLia
         public string ShowSaveFileDialog(string filter)
         {
             string fileName = null;
-            SaveFileDialog saveFileDialog1 = new SaveFileDialog();
-            saveFileDialog1.Title = resourceManager.GetString("SaveAs");
-            saveFileDialog1.Filter = filter;
-            saveFileDialog1.FilterIndex = 1;
-            saveFileDialog1.RestoreDirectory = true;
-            if (saveFileDialog1.ShowDialog() == DialogResult.OK)
+            using (SaveFileDialog saveFileDialog1 = new SaveFileDialog())
             {
-                fileName = saveFileDialog1.FileName.ToString();
-                string FName = fileName.Substring(fileName.LastIndexOf("\\") + 1);
+                saveFileDialog1.Title = resourceManager.GetString("SaveAs");
+                saveFileDialog1.Filter = filter;
+                saveFileDialog1.FilterIndex = 1;
+                saveFileDialog1.RestoreDirectory = true;
+                if (saveFileDialog1.ShowDialog() == DialogResult.OK)
+                {
+                    fileName = saveFileDialog1.FileName.ToString();
+                    string FName = fileName.Substring(fileName.LastIndexOf("\\") + 1);
+                }
             }
             return fileName;
         }
@@ -1903,16 +1906,18 @@ namespace MiriLia
 
         public string SelectFile(string filter)
         {
-            System.Windows.Forms.OpenFileDialog op = new System.Windows.Forms.OpenFileDialog();
             string vFileName = null;
-            // Several files may be picked, but only FileName, the first selected, is returned.
-            // null means the dialog was cancelled.
-            op.Multiselect = true;
-            op.Title = resourceManager.GetString("PleaseSelectFile");
-            op.Filter = filter;
-            if (op.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            using (System.Windows.Forms.OpenFileDialog op = new System.Windows.Forms.OpenFileDialog())
             {
-                vFileName = op.FileName;
+                // Several files may be picked, but only FileName, the first selected, is returned.
+                // null means the dialog was cancelled.
+                op.Multiselect = true;
+                op.Title = resourceManager.GetString("PleaseSelectFile");
+                op.Filter = filter;
+                if (op.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                {
+                    vFileName = op.FileName;
+                }
             }
             return vFileName;
         }
@@ -2399,17 +2404,21 @@ namespace MiriLia
 
         private void CustomizeLogoToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            var CustomizeLogoForm = new CustomizeLogoForm(this);
-            CustomizeLogoForm.StartPosition = FormStartPosition.CenterScreen;
-            CustomizeLogoForm.ShowDialog(this);
+            using (var CustomizeLogoForm = new CustomizeLogoForm(this))
+            {
+                CustomizeLogoForm.StartPosition = FormStartPosition.CenterScreen;
+                CustomizeLogoForm.ShowDialog(this);
+            }
 
         }
 
         private void CustomizeHomeScreenThemeToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            var HomeScreenColorCustomForm = new HomeScreenColorCustomForm(this);
-            HomeScreenColorCustomForm.StartPosition = FormStartPosition.CenterScreen;
-            HomeScreenColorCustomForm.ShowDialog(this);
+            using (var HomeScreenColorCustomForm = new HomeScreenColorCustomForm(this))
+            {
+                HomeScreenColorCustomForm.StartPosition = FormStartPosition.CenterScreen;
+                HomeScreenColorCustomForm.ShowDialog(this);
+            }
         }
 
         public SerialPort serialPort1;
@@ -2535,9 +2544,11 @@ namespace MiriLia
                 ShowErrorDialogueNoOpenRecord();
                 return;
             }
-            ExportAsImageForm eif = new ExportAsImageForm(this);
-            eif.StartPosition = FormStartPosition.CenterScreen;
-            eif.ShowDialog(this);
+            using (ExportAsImageForm eif = new ExportAsImageForm(this))
+            {
+                eif.StartPosition = FormStartPosition.CenterScreen;
+                eif.ShowDialog(this);
+            }
         }
 
         private void MainForm_Load(object sender, EventArgs e)

@@ -40,6 +40,17 @@ namespace MiriLia.Tests
             return double.Parse(Regex.Match(text, @"\d+[.,]\d+").Value.Replace(',', '.'), CultureInfo.InvariantCulture);
         }
 
+        public static void DoubleClickSlot(int row)
+        {
+            Ui(() =>
+            {
+                var list = Get<ListView>("listView1");
+                list.SelectedItems.Clear();
+                list.Items[row].Selected = true;
+                Invoke(Main, "listView1_DoubleClick", null, EventArgs.Empty);
+            });
+        }
+
         public static ListViewItem[] Slots()
         {
             return Ui(() => Get<ListView>("listView1").Items.Cast<ListViewItem>().ToArray());
@@ -111,19 +122,12 @@ namespace MiriLia.Tests
         {
             Click("GetOfflineDataList_Button_Click");
             int mark = MeterCommands().Length;
-            Action<int> doubleClick = row => Ui(() =>
-            {
-                var list = Get<ListView>("listView1");
-                list.SelectedItems.Clear();
-                list.Items[row].Selected = true;
-                Invoke(Main, "listView1_DoubleClick", null, EventArgs.Empty);
-            });
 
             // A "no data" slot is not asked for.
-            doubleClick(1);
+            Dev.DoubleClickSlot(1);
             Assert.Empty(Dev.CommandsSince(mark));
 
-            doubleClick(0);
+            Dev.DoubleClickSlot(0);
             Assert.Equal(new[] { "Get Data Rec0" }, Dev.CommandsSince(mark));
             var progress = Get<ProgressForm>("progressForm");
             Assert.Equal(15360, Ui(() => progress.progressBar1.Value));
@@ -141,6 +145,24 @@ namespace MiriLia.Tests
             Assert.Equal(energy, Dev.Number(Text("RecordSummaryEnergyLabel")), 6e-5);
             Assert.Equal(energy / capacity, Dev.Number(Text("RecordSummaryPlatformVoltageLabel")), 6e-4);
             Assert.Equal(string.Format(Dev.Res("RecordSummaryDataTimeLengthxDay"), 0) + "00:03:18", Text("RecordSummaryLastingTimeLabel"));
+        }
+
+        /// <summary>
+        /// Real pointer events from xdotool: Mono hands the wheel to the focused window, which the
+        /// hidden progress form must not keep once the transfer is done.
+        /// </summary>
+        [Fact]
+        public void WheelOverTheChartZoomsAfterADownload()
+        {
+            Click("GetOfflineDataList_Button_Click");
+            Dev.DoubleClickSlot(0);
+            var scale = Main.chart.ChartAreas[0].AxisX.ScaleView;
+            double width = Ui(() => scale.ViewMaximum - scale.ViewMinimum);
+            Point at = Ui(() => Main.chart.PointToScreen(new Point(Main.chart.Width / 2, Main.chart.Height / 2)));
+            Process.Start("xdotool", "mousemove " + at.X + " " + at.Y + " sleep 0.3 click 1 sleep 0.3 click 4").WaitForExit();
+            WaitUntil(() => Ui(() => scale.ViewMaximum - scale.ViewMinimum) < width * 0.75, 5000, "wheel zoom");
+            Process.Start("xdotool", "click 5").WaitForExit();
+            WaitUntil(() => Ui(() => scale.ViewMaximum - scale.ViewMinimum) == width, 5000, "wheel reset");
         }
 
         [Fact]

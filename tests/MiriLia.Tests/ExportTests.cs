@@ -86,7 +86,8 @@ namespace MiriLia.Tests
                 });
                 Generate(form);
                 AnswerFileDialog(bmp);
-                WaitUntil(() => Ui(() => !form.Visible), 30000, "the export");
+                // Disposed, not left to the finalizer: under Mono that can end the program.
+                WaitUntil(() => Ui(() => form.IsDisposed), 30000, "the export");
             }
             finally
             {
