@@ -27,15 +27,7 @@ namespace MiriLia
             EnergyProportionCheckBox.Checked = parent.AppSettings.IsEnergyProportionCurveEnabled;
             Show_Curve_Colors();
 
-            // A stored width outside the box's range is shown clamped; it is only written back
-            // when the user changes it.
-            int width;
-            if (!int.TryParse(parent.AppSettings.CurveWidth, out width))
-            {
-                width = 2;
-            }
-            width = Math.Max((int)CurveWidthNumericUpDown.Minimum, Math.Min((int)CurveWidthNumericUpDown.Maximum, width));
-            CurveWidthNumericUpDown.Value = width;
+            CurveWidthNumericUpDown.Value = int.Parse(parent.AppSettings.CurveWidth);
 
             TitleTextBox.Text = parent.DiagramTitle;
             Loaded = true;

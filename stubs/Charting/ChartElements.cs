@@ -78,45 +78,23 @@ namespace System.Windows.Forms.DataVisualization.Charting
             owner.OnModelChanged();
         }
 
-        protected override void SetItem(int index, T item)
-        {
-            if (item == null) throw new ArgumentNullException(nameof(item));
-            this[index].OwnerChart = null;
-            base.SetItem(index, item);
-            item.OwnerChart = owner;
-            owner.OnModelChanged();
-        }
-
-        protected override void RemoveItem(int index)
-        {
-            this[index].OwnerChart = null;
-            base.RemoveItem(index);
-            owner.OnModelChanged();
-        }
-
-        protected override void ClearItems()
-        {
-            foreach (T item in this) item.OwnerChart = null;
-            base.ClearItems();
-            owner.OnModelChanged();
-        }
     }
 
     /// <summary>Position and size in percent of the chart; Auto (the default) fills the chart.</summary>
     public class ElementPosition
     {
-        public ElementPosition() { Auto = true; }
+        internal ElementPosition() { Auto = true; }
 
         public ElementPosition(float x, float y, float width, float height)
         {
             X = x; Y = y; Width = width; Height = height;
         }
 
-        public bool Auto { get; set; }
-        public float X { get; set; }
-        public float Y { get; set; }
-        public float Width { get; set; }
-        public float Height { get; set; }
+        public bool Auto { get; private set; }
+        public float X { get; private set; }
+        public float Y { get; private set; }
+        public float Width { get; private set; }
+        public float Height { get; private set; }
     }
 
     public class ChartArea : ChartNamedElement
@@ -353,7 +331,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
         public void Zoom(double viewStart, double viewEnd)
         {
-            if (viewEnd < viewStart) { double t = viewStart; viewStart = viewEnd; viewEnd = t; }
             position = viewStart;
             size = viewEnd - viewStart;
             Changed();

@@ -4,7 +4,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
 {
     public enum SeriesChartType { FastLine }
 
-    public enum ChartValueType { Auto, Double, DateTime }
+    public enum ChartValueType { Auto, DateTime }
 
     /// <summary>Primary is the left Y axis (AxisY), Secondary the right one (AxisY2).</summary>
     public enum AxisType { Primary, Secondary }
@@ -15,9 +15,9 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
     public enum ChartElementType { Nothing, DataPoint }
 
-    public enum Docking { Top, Right, Bottom, Left }
+    public enum Docking { Right, Left }
 
-    public enum TextOrientation { Auto, Horizontal, Rotated90, Rotated270, Stacked }
+    public enum TextOrientation { Stacked }
 
     [Flags]
     public enum AreaAlignmentOrientations { None = 0, Vertical = 1, Horizontal = 2, All = 3 }
@@ -25,7 +25,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
     /// <summary>Result of Chart.HitTest: PointIndex is -1 when no data point is under the position.</summary>
     public class HitTestResult
     {
-        public ChartElementType ChartElementType { get; internal set; } = ChartElementType.Nothing;
         public int PointIndex { get; internal set; } = -1;
     }
 }

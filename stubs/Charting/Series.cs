@@ -40,14 +40,14 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
     public class DataPoint
     {
-        public DataPoint(double xValue, double yValue)
+        internal DataPoint(double xValue, double yValue)
         {
             XValue = xValue;
             YValues = new[] { yValue };
         }
 
-        public double XValue { get; set; }
-        public double[] YValues { get; set; }
+        public double XValue { get; private set; }
+        public double[] YValues { get; private set; }
 
         internal double YValue0 { get { return YValues != null && YValues.Length > 0 ? YValues[0] : double.NaN; } }
     }
@@ -75,19 +75,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
         {
             if (item == null) throw new ArgumentNullException(nameof(item));
             base.InsertItem(index, item);
-            series.Changed();
-        }
-
-        protected override void SetItem(int index, DataPoint item)
-        {
-            if (item == null) throw new ArgumentNullException(nameof(item));
-            base.SetItem(index, item);
-            series.Changed();
-        }
-
-        protected override void RemoveItem(int index)
-        {
-            base.RemoveItem(index);
             series.Changed();
         }
 

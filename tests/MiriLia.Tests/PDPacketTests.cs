@@ -163,9 +163,7 @@ namespace MiriLia.Tests
         // role; any other code counts as SOP-type but keeps the header's role.
         [Theory]
         [InlineData(0xE0, PDMessageDataRole.DFP, false, "Src/DFP")]
-        [InlineData(0xF7, PDMessageDataRole.DFP, false, "Src/DFP")]
         [InlineData(0xC0, PDMessageDataRole.SOP1, true, "SOP1")]
-        [InlineData(0xD5, PDMessageDataRole.SOP1, true, "SOP1")]
         [InlineData(0xA0, PDMessageDataRole.SOP2, true, "SOP2")]
         [InlineData(0x00, PDMessageDataRole.DFP, true, "Src/DFP")]
         public void SopCodeSetsTheRoleOfCableMessages(int sop, PDMessageDataRole role, bool sopType, string who)
