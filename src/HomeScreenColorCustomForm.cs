@@ -503,6 +503,8 @@ namespace MiriLia
             Screen4_Theme = (USBMeterStyle_BigVoltCurtPowerTemp_Color_t)conv.BytesToStruct(b, typeof(USBMeterStyle_BigVoltCurtPowerTemp_Color_t));
             br.Read(b, 0, Constatnts.sizeofClock);
             Clock_Theme = (Digital_Clock_Color_t)conv.BytesToStruct(b, typeof(Digital_Clock_Color_t));
+            br.Close();
+            fs.Close();
 
             // Setting SelectedIndex fires SelectedIndexChanged, which redraws the preview for that
             // screen. A stored byte outside 0–15 makes the setter throw
@@ -539,8 +541,6 @@ namespace MiriLia
             TimeScreenDateComboBox.SelectedIndex = Clock_Theme.DateColor;
             TimeScreenWeekComboBox.SelectedIndex = Clock_Theme.WeekColor;
             TimeScreenTemperatureComboBox.SelectedIndex = Clock_Theme.TempColor;
-            br.Close();
-            fs.Close();
         }
         private void Byte_Array_Zero(byte[] array)
         {
@@ -722,70 +722,83 @@ namespace MiriLia
             // Every return after this point must release the semaphore, as each error branch below
             // does, or the serial port stays blocked for other users of it.
             parent.serialPortsSemaphore.WaitOne();
-            // The pause lets stray bytes still in flight arrive, so DiscardInBuffer clears them
-            // before the command is sent.
-            Thread.Sleep(50);
-            parent.serialPort1.DiscardInBuffer();
-            parent.serialPort1.Write("CustomTheme 0");
-
-            // ReadExisting returns only what has already arrived and does not wait, so this pause
-            // is the only time the meter has to reply.
-            Thread.Sleep(50);
-            // The whole received text must equal "Roger". Any extra or partial bytes count as
-            // failure.
-            if (String.Compare(parent.serialPort1.ReadExisting(), "Roger") != 0)
+            try
             {
-                MessageBox.Show("Error occurred while sending command", "Hint");
-                fs.Close();
-                parent.serialPortsSemaphore.Release();
-                return;
-            }
+                // The pause lets stray bytes still in flight arrive, so DiscardInBuffer clears them
+                // before the command is sent.
+                Thread.Sleep(50);
+                parent.serialPort1.DiscardInBuffer();
+                parent.serialPort1.Write("CustomTheme 0");
 
-            Thread.Sleep(50);
-            parent.serialPort1.DiscardInBuffer();
-            parent.serialPort1.Write("Write Theme");
-
-            Thread.Sleep(50);
-            if (String.Compare(parent.serialPort1.ReadExisting(), "Roger") != 0)
-            {
-                MessageBox.Show("Error occurred while sending command", "Hint");
-                fs.Close();
-                parent.serialPortsSemaphore.Release();
-                return;
-            }
-
-            br = new BinaryReader(fs);
-            byte[] b = new byte[32];
-            // 64 chunks of 32 bytes send the whole 2048-byte file, CRC and trailing zeros
-            // included. Each chunk must be acknowledged before the next one is sent.
-            for (int i = 0; i < 64; i++)
-            {
-                br.Read(b, 0, 32);
-                parent.serialPort1.Write(b, 0, 32);
-                while (parent.serialPort1.BytesToRead != 6) ;
+                // ReadExisting returns only what has already arrived and does not wait, so this pause
+                // is the only time the meter has to reply.
+                Thread.Sleep(50);
+                // The whole received text must equal "Roger". Any extra or partial bytes count as
+                // failure.
                 if (String.Compare(parent.serialPort1.ReadExisting(), "Roger") != 0)
                 {
-                    MessageBox.Show("Error occurred while writing theme.", "Hint");
+                    MessageBox.Show("Error occurred while sending command", "Hint");
+                    fs.Close();
+                    parent.serialPortsSemaphore.Release();
+                    return;
+                }
+
+                Thread.Sleep(50);
+                parent.serialPort1.DiscardInBuffer();
+                parent.serialPort1.Write("Write Theme");
+
+                Thread.Sleep(50);
+                if (String.Compare(parent.serialPort1.ReadExisting(), "Roger") != 0)
+                {
+                    MessageBox.Show("Error occurred while sending command", "Hint");
+                    fs.Close();
+                    parent.serialPortsSemaphore.Release();
+                    return;
+                }
+
+                br = new BinaryReader(fs);
+                byte[] b = new byte[32];
+                // 64 chunks of 32 bytes send the whole 2048-byte file, CRC and trailing zeros
+                // included. Each chunk must be acknowledged before the next one is sent.
+                for (int i = 0; i < 64; i++)
+                {
+                    br.Read(b, 0, 32);
+                    parent.serialPort1.Write(b, 0, 32);
+                    // Six reply bytes are waited for, at most a second.
+                    DateTime ackDeadline = DateTime.Now.AddSeconds(1);
+                    while (parent.serialPort1.BytesToRead < 6 && DateTime.Now < ackDeadline) ;
+                    if (String.Compare(parent.serialPort1.ReadExisting(), "Roger") != 0)
+                    {
+                        MessageBox.Show("Error occurred while writing theme.", "Hint");
+                        br.Close();
+                        fs.Close();
+                        parent.serialPortsSemaphore.Release();
+                        return;
+                    }
+                }
+
+                // "CustomTheme 1" is sent only after all 64 chunks are acknowledged. "CustomTheme 0"
+                // is sent before the write.
+                Thread.Sleep(50);
+                parent.serialPort1.DiscardInBuffer();
+                parent.serialPort1.Write("CustomTheme 1");
+
+                Thread.Sleep(50);
+                if (String.Compare(parent.serialPort1.ReadExisting(), "Roger") != 0)
+                {
+                    MessageBox.Show("Error occurred while sending command", "Hint");
                     br.Close();
                     fs.Close();
                     parent.serialPortsSemaphore.Release();
                     return;
                 }
             }
-
-            // "CustomTheme 1" is sent only after all 64 chunks are acknowledged. "CustomTheme 0"
-            // is sent before the write.
-            Thread.Sleep(50);
-            parent.serialPort1.DiscardInBuffer();
-            parent.serialPort1.Write("CustomTheme 1");
-
-            Thread.Sleep(50);
-            if (String.Compare(parent.serialPort1.ReadExisting(), "Roger") != 0)
+            catch (Exception)
             {
-                MessageBox.Show("Error occurred while sending command", "Hint");
-                br.Close();
                 fs.Close();
                 parent.serialPortsSemaphore.Release();
+                // The semaphore is released first so that the handler can take the port.
+                parent.SerialCommunicationErrorHandler();
                 return;
             }
             parent.serialPortsSemaphore.Release();

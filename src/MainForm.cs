@@ -348,9 +348,8 @@ namespace MiriLia
 
 
         /// <summary>
-        /// Flags are cleared before the forms are closed. If closing throws, for example on a form
-        /// never opened, AutoDetect still sees DeviceConnected false and rescans. This does not
-        /// release serialPortsSemaphore; callers holding it release it themselves.
+        /// Flags are cleared before the forms are closed; PD forms never opened are skipped. This
+        /// does not release serialPortsSemaphore; callers holding it release it themselves.
         /// </summary>
         public void SerialCommunicationErrorHandler()
         {
@@ -365,8 +364,8 @@ namespace MiriLia
 
                 Action closePDForm = () =>
                 {
-                    pdListenerForm.Close();
-                    pdListenerDiagramForm.Close();
+                    pdListenerForm?.Close();
+                    pdListenerDiagramForm?.Close();
                 };
                 RunOnUIThread(closePDForm);
                 UpdateOnlineRecordStatus(OnlineRecordStatus.None);
@@ -925,6 +924,7 @@ namespace MiriLia
                                 }
                                 catch (Exception ex)
                                 {
+                                    CallWithTimeout(serialPort1.Close, 500);
                                 }
                             }
                         }
@@ -1063,6 +1063,8 @@ namespace MiriLia
             // X values are offsets from a fixed reference time. Only elapsed time of day and day
             // count are displayed.
             DateTime Fuck = new DateTime(2013, 4, 1, 0, 0, 0);
+            // A full record has no end marker, so it keeps all 3840 samples.
+            CurrentReadRecordPointCount = Constants.RecordMaxLength / 4;
             chart.Series["电压"].Points.Clear();
             chart.Series["电流"].Points.Clear();
             chart.Series["能量占比"].Points.Clear();
@@ -1258,6 +1260,11 @@ namespace MiriLia
             {
                 SerialCommunicationErrorHandler();
                 progressForm.Hide();
+                // The buffer holds part of this record and part of the last one: nothing to show
+                // or save.
+                RecordOpen = false;
+                serialPortsSemaphore.Release();
+                return;
             }
             serialPortsSemaphore.Release();
             progressForm.label1.Text = resourceManager.GetString("GeneratingDiagram");
@@ -1388,6 +1395,7 @@ namespace MiriLia
             catch (Exception e)
             {
                 SerialCommunicationErrorHandler();
+                serialPortsSemaphore.Release();
                 this.Hide();
                 return;
             }
@@ -1401,6 +1409,7 @@ namespace MiriLia
                 catch(Exception e)
                 {
                     SerialCommunicationErrorHandler();
+                    serialPortsSemaphore.Release();
                     this.Hide();
                     return;
                 }
@@ -1409,7 +1418,7 @@ namespace MiriLia
                 Application.DoEvents();
                 Thread.Sleep(10);
             }
-            // This is the only release on a normal exit, matching the WaitOne in PDListen_Thread.
+            // The release on a normal exit, matching the WaitOne in PDListen_Thread.
             // PDListen_Running is cleared only after it, so the status machine re-enables controls
             // once the port is free.
             serialPortsSemaphore.Release();
@@ -1739,6 +1748,8 @@ namespace MiriLia
                         }
                         catch (System.Exception error)
                         {
+                            // The handle is freed even when the last flush fails again.
+                            try { fs.Close(); } catch { }
                             System.Windows.Forms.MessageBox.Show(resourceManager.GetString("ErrorIoccerredDuringWritingTheFile"), resourceManager.GetString("Error"));
                             return;
                         }
@@ -1892,6 +1903,8 @@ namespace MiriLia
                 }
                 catch (System.Exception error)
                 {
+                    // The handle is freed even when the last flush fails again.
+                    try { fs.Close(); } catch { }
                     System.Windows.Forms.MessageBox.Show(resourceManager.GetString("ErrorIoccerredDuringWritingTheFile"), resourceManager.GetString("Error"));
                     return;
                 }
@@ -2033,7 +2046,14 @@ namespace MiriLia
             if (DeviceConnected)
             {
                 serialPortsSemaphore.WaitOne();
-                serialPort1.Write("Enter Boot");
+                try
+                {
+                    serialPort1.Write("Enter Boot");
+                }
+                catch (Exception)
+                {
+                    SerialCommunicationErrorHandler();
+                }
                 serialPortsSemaphore.Release();
                 TargetOrgVer = FWVersion;
             }
@@ -2180,8 +2200,8 @@ namespace MiriLia
         }
 
         /// <summary>
-        /// The semaphore is held until exactly 8192 bytes of screenshot data have arrived.
-        /// ScreenshotConvert receives the full buffer.
+        /// The semaphore is held until exactly 8192 bytes of screenshot data have arrived, or the
+        /// wait is given up. ScreenshotConvert receives only the full buffer.
         /// </summary>
         private void ScreenshotButton_Click(object sender, EventArgs e)
         {
@@ -2197,7 +2217,11 @@ namespace MiriLia
             catch (Exception ex)
             {
                 SerialCommunicationErrorHandler();
+                serialPortsSemaphore.Release();
+                return;
             }
+            // A meter that sends less than a whole screen is given up after two seconds.
+            DateTime deadline = DateTime.Now.AddSeconds(2);
             while (true)
             {
                 // The read is capped at the space left, so surplus bytes stay in the port buffer.
@@ -2212,6 +2236,11 @@ namespace MiriLia
                 Thread.Sleep(2);
                 if (index == 8192)
                     break;
+                if (DateTime.Now > deadline)
+                {
+                    serialPortsSemaphore.Release();
+                    return;
+                }
             }
 
             serialPortsSemaphore.Release();
@@ -2527,6 +2556,8 @@ namespace MiriLia
                 }
                 catch (System.Exception error)
                 {
+                    // The handle is freed even when the last flush fails again.
+                    try { exp_fs.Close(); } catch { }
                     System.Windows.Forms.MessageBox.Show(resourceManager.GetString("ErrorIoccerredDuringWritingTheFile"), resourceManager.GetString("Error"));
                     return;
                 }

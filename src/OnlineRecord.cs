@@ -372,6 +372,8 @@ namespace MiriLia
             }
             catch (Exception)
             {
+                // The handle is freed even when the last flush fails again.
+                try { aFile.Close(); } catch { }
                 MessageBox.Show(ParentForm.resourceManager.GetString("ErrorIoccerredDuringWritingTheFile"), ParentForm.resourceManager.GetString("Error"));
             }
         }
@@ -423,6 +425,8 @@ namespace MiriLia
             }
             catch (Exception)
             {
+                // The handle is freed even when the last flush fails again.
+                try { aFile.Close(); } catch { }
                 MessageBox.Show(ParentForm.resourceManager.GetString("ErrorIoccerredDuringWritingTheFile"), ParentForm.resourceManager.GetString("Error"));
             }
         }
@@ -458,8 +462,12 @@ namespace MiriLia
                 {
                     break;
                 }
-                // Fills bytes 4-15, after the voltage bytes read above.
-                Reader.Read(buffer, 4, 12);
+                // Fills bytes 4-15, after the voltage bytes read above. A sample cut short by the
+                // end of the file is dropped.
+                if (Reader.Read(buffer, 4, 12) < 12)
+                {
+                    break;
+                }
                 DataPointStruct box = (DataPointStruct)BSC.BytesToStruct(buffer, typeof(DataPointStruct));
                 DataPoints.Add(box);
             }

@@ -124,8 +124,8 @@ namespace MiriLia
                 #region DataMessageType
                 // The same low nibble maps to different types in the data and control tables. For
                 // example, 0x04 is Sink Capability for data and Reject for control, so
-                // IsDataMessage must be decided first.
-                switch (this.MessageHeader&0xF)
+                // IsDataMessage must be decided first. The type is the five bits 0-4.
+                switch (this.MessageHeader&0x1F)
                 {
                     case 0x04:
                         this.MessageType = PDMessageType.PD_DATA_MESSAGE_TYPE_SINK_CAPABILITY;
@@ -148,7 +148,7 @@ namespace MiriLia
             else
             {
                 #region ControlMessageType
-                switch (this.MessageHeader & 0xF)
+                switch (this.MessageHeader & 0x1F)
                 {
                     case 0x03:
                         this.MessageType = PDMessageType.PD_CONTROL_MESSAGE_ACCEPT;
@@ -305,7 +305,7 @@ namespace MiriLia
                 }
                 // Control messages with type 0x01 (GoodCRC) get their own color so they stand
                 // apart from the other control traffic.
-                if ((this.MessageHeader & 0xF) == 0x01)
+                if ((this.MessageHeader & 0x1F) == 0x01)
                 {
                     return System.Drawing.Color.LightGreen;
                 }
@@ -699,7 +699,7 @@ namespace MiriLia
 
             items[6] = new System.Windows.Forms.ListViewItem();
             items[6].Text = "Message Type";
-            // The type is read as 5 bits here, while MessageType above uses only the low 4 bits.
+            // The type is read as 5 bits here, as MessageType above reads it.
             var type = PDPacket.GetBitField(header, 0, 5);
             items[6].SubItems.Add(string.Format("0x{0:X00}", type));
             items[6].SubItems.Add(this.MessageTypeString);
@@ -1383,9 +1383,9 @@ namespace MiriLia
                     items[2].Text = "Product Type";
                     var pro_type = PDPacket.GetBitField(vdo, 27, 3);
                     items[2].SubItems.Add(string.Format("0x{0:X0}", pro_type));
-                    // The product type table is chosen by data role. For UFP or Unknown no meaning
-                    // column is added, so that row has only two subitems.
-                    if(datarole==PDMessageDataRole.DFP)
+                    // The product type table is chosen by data role: the port table for DFP or UFP,
+                    // as the responder is usually the UFP. For Unknown no meaning column is added.
+                    if(datarole==PDMessageDataRole.DFP || datarole==PDMessageDataRole.UFP)
                     {
                         switch(pro_type)
                         {

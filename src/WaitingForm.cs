@@ -87,8 +87,9 @@ namespace MiriLia
         private void WaitingLbl_MouseDown(object sender, MouseEventArgs e)
         {
             // The label covers part of the borderless form and receives the mouse events over it,
-            // so it forwards them to keep that area draggable.
-            WaitingForm_MouseDown(sender, e);
+            // so it forwards them, with the press position moved into form coordinates, to keep
+            // that area draggable.
+            WaitingForm_MouseDown(sender, new MouseEventArgs(e.Button, e.Clicks, e.X + WaitingLbl.Left, e.Y + WaitingLbl.Top, e.Delta));
         }
 
         /// <summary>

@@ -51,6 +51,17 @@ namespace MiriLia.Tests
             });
         }
 
+        /// <summary>
+        /// The port fails under the next command, as when the meter is pulled out mid-exchange:
+        /// polling pauses as for a record transfer, then the port is closed.
+        /// </summary>
+        public static void FailPort()
+        {
+            Set("RecordTransferring", true);
+            System.Threading.Thread.Sleep(500);
+            Ui(() => Main.serialPort1.Close());
+        }
+
         public static ListViewItem[] Slots()
         {
             return Ui(() => Get<ListView>("listView1").Items.Cast<ListViewItem>().ToArray());
@@ -145,6 +156,12 @@ namespace MiriLia.Tests
             Assert.Equal(energy, Dev.Number(Text("RecordSummaryEnergyLabel")), 6e-5);
             Assert.Equal(energy / capacity, Dev.Number(Text("RecordSummaryPlatformVoltageLabel")), 6e-4);
             Assert.Equal(string.Format(Dev.Res("RecordSummaryDataTimeLengthxDay"), 0) + "00:03:18", Text("RecordSummaryLastingTimeLabel"));
+
+            // A port error in the transfer leaves no half-read record open, and the port free.
+            Dev.FailPort();
+            Ui(() => Invoke(Main, "GetSelectedRecord"));
+            Assert.False(Get<bool>("RecordOpen"));
+            WaitForConnection();
         }
 
         /// <summary>
@@ -197,6 +214,11 @@ namespace MiriLia.Tests
                 }, 5000, "readable bmp");
                 Assert.Equal(ImageFormat.Bmp.Guid, saved.RawFormat.Guid);
                 AssertQuadrants(saved);
+
+                // A failed command gives the port back.
+                Dev.FailPort();
+                Click("ScreenshotButton_Click");
+                WaitForConnection();
             }
             finally
             {
@@ -270,6 +292,14 @@ namespace MiriLia.Tests
                 BeginOn(form, "DisableCustomImageButton_Click");
                 Assert.Equal(Dev.Res("OperationSuccess"), AnswerMessageBox());
                 Assert.Equal(new[] { "Disable CustomLogo" }, Dev.CommandsSince(mark));
+
+                // A port error in either gives the port back.
+                foreach (string handler in new[] { "DisableCustomImageButton_Click", "WriteImageButton_Click" })
+                {
+                    Dev.FailPort();
+                    form.Invoke((Action)(() => Invoke(form, handler, null, EventArgs.Empty)));
+                    WaitForConnection();
+                }
             }
             finally
             {
@@ -299,6 +329,11 @@ namespace MiriLia.Tests
                 byte[] sent = File.ReadAllBytes(TempFile("theme.bin"));
                 Assert.Equal(File.ReadAllBytes(current), sent);
                 Assert.Equal(colour, sent[0]);
+
+                // A port error gives the port back.
+                Dev.FailPort();
+                form.Invoke((Action)(() => Invoke(form, "ApplyButton_Click", null, EventArgs.Empty)));
+                WaitForConnection();
             }
             finally
             {

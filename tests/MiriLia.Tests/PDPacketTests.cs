@@ -136,6 +136,7 @@ namespace MiriLia.Tests
         [InlineData(0x004A, 0U, "Control: PR_Swap", "Sink/UFP requests a power role swap")]
         [InlineData(0x004D, 0U, "Control: SoftReset", "Sink/UFP requests a soft reset")]
         [InlineData(0x0049, 0U, "Unknown", "")]
+        [InlineData(0x0051, 0U, "Unknown", "")]
         public void MessageTypeFollowsTheTableOfItsKind(int header, uint object0, string typeText, string brief)
         {
             var p = Packet(header, Sop, object0);
@@ -190,6 +191,7 @@ namespace MiriLia.Tests
         [InlineData(0x2044, 0x0001912CU, 0, 0, 0, 1234U, "SkyBlue", "44 20 2C 91 01 00 00 00 00 00 ", "00:00:00.1234")]
         [InlineData(0x0041, 0x0001912CU, 23, 59, 59, 999U, "LightGreen", "41 00 ", "23:59:59.999")]
         [InlineData(0x0363, 0U, 1, 2, 3, 0U, "LightYellow", "63 03 ", "01:02:03.000")]
+        [InlineData(0x0051, 0U, 1, 2, 3, 0U, "LightYellow", "51 00 ", "01:02:03.000")]
         public void RawBytesTimeAndRowColour(int header, uint object0, int h, int m, int s, uint ms, string colour, string raw, string time)
         {
             var p = new PDPacket(Frame((ushort)header, new[] { object0 }, Sop, (byte)h, (byte)m, (byte)s, ms), Texts);
@@ -240,11 +242,12 @@ namespace MiriLia.Tests
         }
 
         // Discover Identity ACK, ID header: host 31, device 30, product type 27-29 (the port table
-        // for a DFP, the cable table for SOP'/SOP''), VID 0-15.
+        // for a DFP or UFP, the cable table for SOP'/SOP''), VID 0-15.
         [Theory]
         [InlineData(PDMessageDataRole.DFP, 0xC8001234U, "True|True|PDUSB Hub|SVID:0x1234")]
         [InlineData(PDMessageDataRole.DFP, 0xA8001234U, "True|False|AMA|SVID:0x1234")]
         [InlineData(PDMessageDataRole.DFP, 0x18001234U, "False|False|Reserved|SVID:0x1234")]
+        [InlineData(PDMessageDataRole.UFP, 0x50001234U, "False|True|PDUSB Peripheral|SVID:0x1234")]
         [InlineData(PDMessageDataRole.SOP2, 0x200005ACU, "False|False|Active Cable|SVID:0x05AC")]
         [InlineData(PDMessageDataRole.SOP1, 0x00001234U, "False|False|Undefined|SVID:0x1234")]
         public void IdHeaderProductTypeByRole(PDMessageDataRole role, uint id, string fields)

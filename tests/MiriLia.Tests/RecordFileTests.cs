@@ -127,6 +127,12 @@ namespace MiriLia.Tests
             Assert.Equal("Energy: 7.6000Wh", Text("RecordSummaryEnergyLabel"));
             Assert.Equal("Average voltage: 5.067V", Text("RecordSummaryPlatformVoltageLabel"));
             Assert.Equal("Duration: 0 d 00:00:02", Text("RecordSummaryLastingTimeLabel"));
+
+            // A sample cut short by the end of the file is left out.
+            string cut = TempFile("cut.DrabetorRecordOL");
+            File.WriteAllBytes(cut, File.ReadAllBytes(Records.Online()).Take(3 * 16).Concat(new byte[] { 1, 2, 3, 4, 5, 6 }).ToArray());
+            Records.Open(cut);
+            Assert.Equal("Length: 3 points", Text("RecordInfoPointNumLabel"));
         }
 
         [Fact]
@@ -195,6 +201,11 @@ namespace MiriLia.Tests
             Records.Open(Records.WriteOffline("days.DrabetorRecord", new ushort[] { 5000, 5000, 5000 }, new ushort[] { 10000, 10000, 10000 }, 50000));
             Assert.Equal("dd HH:mm", Ui(() => Main.chart.ChartAreas[0].AxisX.LabelStyle.Format));
             Assert.Equal("Duration: 1 d 03:46:40", Text("RecordSummaryLastingTimeLabel"));
+
+            // A full record has no end marker: the energy curve has all 3840 points.
+            var full = Enumerable.Repeat((ushort)5000, 3840).ToArray();
+            Records.Open(Records.WriteOffline("full.DrabetorRecord", full, full, 1));
+            Assert.Equal(3840, Ui(() => Main.chart.Series["能量占比"].Points.Count));
         }
     }
 }
