@@ -54,9 +54,13 @@ namespace MiriLia.Tests
             {
                 if (Main != null)
                 {
-                    // The collection that ran before stopped the stand-in.
+                    // The collection that ran before stopped the stand-in; the program must see it
+                    // gone before a connection counts.
                     if (meter.HasExited)
+                    {
+                        WaitUntil(() => !Get<bool>("DeviceConnected"), 20000, "disconnect");
                         StartMeter();
+                    }
                     WaitForConnection();
                     return;
                 }
