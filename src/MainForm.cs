@@ -726,7 +726,7 @@ namespace MiriLia
             ByteStructConverter bsc = new ByteStructConverter();
             byte[] tempbuff = new byte[100];
             int readLength;
-            string temp = "fuck";//type means nothing, just to clear a warning(as, labeltext is a string).
+            string temp;
             while (true)
             {
                 if (DeviceConnected == true && USBMeterUpdate == true) 
@@ -1062,7 +1062,7 @@ namespace MiriLia
 
             // X values are offsets from a fixed reference time. Only elapsed time of day and day
             // count are displayed.
-            DateTime Fuck = new DateTime(2013, 4, 1, 0, 0, 0);
+            DateTime pointTime = new DateTime(2013, 4, 1, 0, 0, 0);
             // A full record has no end marker, so it keeps all 3840 samples.
             CurrentReadRecordPointCount = Constants.RecordMaxLength / 4;
             chart.Series["电压"].Points.Clear();
@@ -1117,10 +1117,10 @@ namespace MiriLia
                 Capacity += meter_current / onesecTime;
                 Energy += meter_current * meter_voltage / onesecTime;
 
-                chart.Series["电压"].Points.AddXY(Fuck, meter_voltage);
-                chart.Series["电流"].Points.AddXY(Fuck, meter_current);
+                chart.Series["电压"].Points.AddXY(pointTime, meter_voltage);
+                chart.Series["电流"].Points.AddXY(pointTime, meter_current);
 
-                Fuck = Fuck.AddSeconds(CurrentReadRecordHeader.RecordFrequency);
+                pointTime = pointTime.AddSeconds(CurrentReadRecordHeader.RecordFrequency);
             }
             double voltage_max_f = (double)voltageMax * 0.001;
             double current_max_f = (double)currentMax * 0.0001;
@@ -1150,7 +1150,7 @@ namespace MiriLia
             chart.ChartAreas[0].AxisY.Interval = voltageInterval;
             chart.ChartAreas[0].AxisY2.Interval = currentInterval;
 
-            Fuck = new DateTime(2013, 4, 1, 0, 0, 0);
+            pointTime = new DateTime(2013, 4, 1, 0, 0, 0);
             for (int i = 0; i < CurrentReadRecordPointCount; i++)
             {
                 // Each share is relative to the energy at the last point, so the curve ends at 1,
@@ -1158,9 +1158,9 @@ namespace MiriLia
                 double Energy_Proportion = EnergyRecordTab[i] / EnergyRecordTab[CurrentReadRecordPointCount - 1];
                 // The energy share has no axis of its own and is drawn on the voltage axis. On a
                 // 4.9 to 5.2 V axis, a share of 0.5 plots at 5.05.
-                chart.Series["能量占比"].Points.AddXY(Fuck, Energy_Proportion * (voltage_max_f - voltage_min_f) + voltage_min_f);
+                chart.Series["能量占比"].Points.AddXY(pointTime, Energy_Proportion * (voltage_max_f - voltage_min_f) + voltage_min_f);
 
-                Fuck = Fuck.AddSeconds(CurrentReadRecordHeader.RecordFrequency);
+                pointTime = pointTime.AddSeconds(CurrentReadRecordHeader.RecordFrequency);
             }
             #endregion
 
@@ -1957,18 +1957,18 @@ namespace MiriLia
                     System.Windows.Forms.MessageBox.Show(resourceManager.GetString("FileNotExist"));
                     return;
                 }
-                BinaryReader rc_bw = new BinaryReader(rc_fs);
+                BinaryReader rc_br = new BinaryReader(rc_fs);
                 ByteStructConverter rc_bsc = new ByteStructConverter();
                 // A file shorter than 15368 bytes leaves the tail of the buffer and header with
                 // their earlier contents.
-                rc_bw.Read(CurrentReadRecord, 0, Constants.RecordMaxLength);
+                rc_br.Read(CurrentReadRecord, 0, Constants.RecordMaxLength);
                 byte[] buff = new byte[20];
-                rc_bw.Read(buff, 0, 8);
+                rc_br.Read(buff, 0, 8);
                 CurrentReadRecordIndex = 0;
                 CurrentReadRecordHeader = (OfflineRecordHeader_t)rc_bsc.BytesToStruct(buff, CurrentReadRecordHeader.GetType());
                 ShowCurrentChart();
                 RecordOpen = true;
-                rc_bw.Close();
+                rc_br.Close();
                 rc_fs.Close();
             }
             else if(string.Compare(extension, ".DrabetorRecordOL") == 0)

@@ -76,7 +76,7 @@ namespace MiriLia
             int i;
             if (TotalNum == 0) return;
 
-            DateTime TimeDebug = new DateTime(2013, 4, 1, 0, 0, 0); ;
+            DateTime pointTime = new DateTime(2013, 4, 1, 0, 0, 0); ;
 
             ChartForOutput.Series["电压"].Points.Clear();
             ChartForOutput.Series["电流"].Points.Clear();
@@ -103,10 +103,10 @@ namespace MiriLia
 
                 if ((i % ChartPrintOptimizeFactor == 0) || (i == TotalNum - 1))
                 {
-                    ChartForOutput.Series["电压"].Points.AddXY(TimeDebug, box.Voltage);
-                    ChartForOutput.Series["电流"].Points.AddXY(TimeDebug, box.Current);
+                    ChartForOutput.Series["电压"].Points.AddXY(pointTime, box.Voltage);
+                    ChartForOutput.Series["电流"].Points.AddXY(pointTime, box.Current);
                 }
-                TimeDebug = TimeDebug.AddSeconds(1);
+                pointTime = pointTime.AddSeconds(1);
             }
 
             ParentForm.UpdateRecordMetaDataInvokeRequired(
@@ -141,7 +141,7 @@ namespace MiriLia
             ChartForOutput.ChartAreas[0].AxisX.Interval = TotalSeconds / 5;
             ChartForOutput.ChartAreas[0].AxisX.IsMarginVisible = false;
 
-            TimeDebug = new DateTime(2013, 4, 1, 0, 0, 0);
+            pointTime = new DateTime(2013, 4, 1, 0, 0, 0);
 
             for (i = 0; i < TotalNum; i++)
             {
@@ -149,9 +149,9 @@ namespace MiriLia
                     double EnergyPec = ((DataPointStruct)DataPoints[i]).Energy / ((DataPointStruct)DataPoints[DataPoints.Count - 1]).Energy;
                     // The energy share, 0 to 1, is drawn across the voltage axis span, so 0.5 over
                     // 4.9..5.2 plots at 5.05.
-                    ChartForOutput.Series["能量占比"].Points.AddXY(TimeDebug, (EnergyPec * (MaxVoltage - MinVoltage) + MinVoltage));
+                    ChartForOutput.Series["能量占比"].Points.AddXY(pointTime, (EnergyPec * (MaxVoltage - MinVoltage) + MinVoltage));
                 }
-                TimeDebug = TimeDebug.AddSeconds(1);
+                pointTime = pointTime.AddSeconds(1);
             }
 
             // Past 24 hours the labels show day and time instead of seconds.
@@ -178,7 +178,7 @@ namespace MiriLia
 
             int prevSecond = DateTime.Now.Second;
 
-            int LowCurrentCutoffDelayDebug = LowCurrentCutoffDelay;
+            int LowCurrentCutoffCountdown = LowCurrentCutoffDelay;
 
             while (true)
             {
@@ -198,21 +198,21 @@ namespace MiriLia
                         // count down and the fourth stops.
                         if (ParentForm.USBMeterData.Current < StopCurrent - 0.001)
                         {
-                            if (LowCurrentCutoffDelayDebug <= 0)
+                            if (LowCurrentCutoffCountdown <= 0)
                             {
                                 StopRecord();
-                                LowCurrentCutoffDelayDebug = LowCurrentCutoffDelay;    // Reset cut-off delay
+                                LowCurrentCutoffCountdown = LowCurrentCutoffDelay;    // Reset cut-off delay
                                 ParentForm.MainForm_StopRecord_Routine();
                             }
                             else
                             {
-                                LowCurrentCutoffDelayDebug--;
+                                LowCurrentCutoffCountdown--;
                             }
                         }
                         else
                         {
                             // Any sample at or above the threshold restarts the countdown.
-                            LowCurrentCutoffDelayDebug = LowCurrentCutoffDelay;    // Reset cut-off delay
+                            LowCurrentCutoffCountdown = LowCurrentCutoffDelay;    // Reset cut-off delay
                         }
                     
                         // Skips sampling in the same pass as a stop. The flag is cleared further

@@ -60,10 +60,10 @@ namespace MiriLia
         private bool GetBooleanSetting(string key, bool defaultVal)
         {
             CreateKeyIfNotExist(key, defaultVal.ToString());
-            var drabetorMode = Config.AppSettings.Settings[key].Value;
+            var storedValue = Config.AppSettings.Settings[key].Value;
             // Only the exact text "True" reads as true; "true", "1", empty or anything else reads
             // as false. bool.ToString writes "True"/"False", so stored defaults match.
-            if (drabetorMode == "True")
+            if (storedValue == "True")
             {
                 return true;
             }
