@@ -96,7 +96,7 @@ namespace MiriLia
         /// </summary>
         private UInt32 ReadU32FromBuff(byte[] buff, int offset)
         {
-            return (UInt32)(
+            return (
                 ((UInt32)buff[offset + 0] <<  0) | 
                 ((UInt32)buff[offset + 1] <<  8) | 
                 ((UInt32)buff[offset + 2] << 16) | 

@@ -40,7 +40,7 @@ namespace MiriLia
             }
             // The chart is resized so that SaveImage renders at the requested resolution; every
             // path below restores this size.
-            Size oldSize = new Size(Parent.chart.Size.Width, Parent.chart.Size.Height);
+            Size oldSize = Parent.chart.Size;
             Parent.chart.Size = new Size(width, height);
             string path = Parent.ShowSaveFileDialog("Bitmap(*.bmp)|*.bmp");
             // A null path is a cancelled save.

@@ -443,8 +443,8 @@ namespace MiriLia
                 {
                     // 0xEDB88320 is the bit-reversed CRC-32 polynomial, used because bits are
                     // shifted out from the low end.
-                    if ((k & (UInt32)1) > 0)
-                        k = (k >> 1) ^ (UInt32)0xEDB88320;
+                    if ((k & 1) > 0)
+                        k = (k >> 1) ^ 0xEDB88320;
                     else
                         k = k >> 1;
                 }
@@ -460,7 +460,7 @@ namespace MiriLia
             Init_table();
             for (int i = 0; i < len; i++)
             {
-                temp = CRC32[(temp & (UInt32)0xFF) ^ buf[i]] ^ temp >> 8;
+                temp = CRC32[(temp & 0xFF) ^ buf[i]] ^ temp >> 8;
             }
             temp = ~temp;
             return temp;
@@ -678,8 +678,7 @@ namespace MiriLia
         /// </summary>
         private void ImportButton_Click(object sender, EventArgs e)
         {
-            String fileName;
-            fileName = parent.SelectFile("Theme File(*.Theme)|*.Theme");
+            String fileName = parent.SelectFile("Theme File(*.Theme)|*.Theme");
             Load_Theme_From_File(fileName);
         }
 

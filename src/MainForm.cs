@@ -55,7 +55,7 @@ namespace MiriLia
         public Semaphore serialPortsSemaphore = new Semaphore(1, 1);
         private AppLog applicationLog = new AppLog();
         public Settings AppSettings = new Settings();
-        private string AppVersion = System.Windows.Forms.Application.ProductVersion.ToString();
+        private string AppVersion = System.Windows.Forms.Application.ProductVersion;
         private string FWVersion;
         /// <summary>
         /// Capture buffers: one 40-byte frame per slot, with PacketsBusInfo holding the bus reading
@@ -167,10 +167,10 @@ namespace MiriLia
             Refresh_Language();
             InitializeComponent();
             //[*] Size
-            ChartOriginalSize = new Size(chart.Size.Width, chart.Size.Height);
+            ChartOriginalSize = chart.Size;
             // Both original sizes are taken straight after InitializeComponent, before any resize.
             // MainForm_SizeChanged keeps the chart's margins to the form at these values.
-            FormOriginalSize = new Size(this.Size.Width, this.Size.Height);
+            FormOriginalSize = this.Size;
 
             Refresh_Language_Checking();
 
@@ -411,7 +411,6 @@ namespace MiriLia
             {
                 Action action = () =>
                 {
-                    new ListViewItem();
                     this.listView1.View = View.Details; //设置视图为详细列表
                     this.listView1.BeginUpdate();
                     this.listView1.Columns.Clear(); //清除原有的标题
@@ -425,7 +424,6 @@ namespace MiriLia
             }
             else
             {
-                new ListViewItem();
                 this.listView1.View = View.Details; //设置视图为详细列表
                 this.listView1.BeginUpdate();
                 this.listView1.Columns.Clear(); //清除原有的标题
@@ -468,7 +466,6 @@ namespace MiriLia
                     if (RecordExistingTab[i] > 0)
                     {
                         byte[] buff = new byte[100];
-                        OfflineRecordHeader_t Fuck = new OfflineRecordHeader_t();
                         ByteStructConverter bsc = new ByteStructConverter();
                         ListViewItem lv = new ListViewItem();
                         // The slot index sent is zero-based, while the list shows it one-based.
@@ -494,7 +491,7 @@ namespace MiriLia
                         }
                         // buff is 100 bytes and stays zero past the reply, so a short reply yields
                         // a header with zero fields rather than an exception.
-                        RecordHeaders[i] = ((OfflineRecordHeader_t)bsc.BytesToStruct(buff, Fuck.GetType()));
+                        RecordHeaders[i] = ((OfflineRecordHeader_t)bsc.BytesToStruct(buff, typeof(OfflineRecordHeader_t)));
                         string date = string.Format("{0:00}-{1:00}-{2:00} {3:00}:{4:00}:{5:00}", RecordHeaders[i].Year, RecordHeaders[i].Month, RecordHeaders[i].Day, RecordHeaders[i].Hour, RecordHeaders[i].Min, RecordHeaders[i].Sec);
                         lv.Text = (i + 1).ToString();
                         lv.SubItems.Add(date);
@@ -696,9 +693,7 @@ namespace MiriLia
             if (SystemForceLanguageEnable == true)
             {
                 //在Main开头强制设定了
-                CultureInfo ci;
-                ci = new CultureInfo(SystemForceLanguage);
-                Thread.CurrentThread.CurrentUICulture = ci;
+                Thread.CurrentThread.CurrentUICulture = new CultureInfo(SystemForceLanguage);
             }
         }
         /// <summary>
@@ -791,9 +786,7 @@ namespace MiriLia
             //在Main线程中强制设定线程语言格式等价于.CHS，但是子线程需要重新设定
             if (SystemForceLanguageEnable == true)
             {
-                CultureInfo ci;
-                ci = new CultureInfo(SystemForceLanguage);
-                Thread.CurrentThread.CurrentUICulture = ci;
+                Thread.CurrentThread.CurrentUICulture = new CultureInfo(SystemForceLanguage);
             }
             string rx = null;
             while (true)
@@ -888,7 +881,6 @@ namespace MiriLia
                                         //Get Version 
                                         serialPort1.Write("Get FW Version");
                                         Thread.Sleep(50);
-                                        rx = null;
                                         rx = serialPort1.ReadExisting();
                                         // Leading and trailing 'V' characters are removed before
                                         // the firmware version is compared with the application's
@@ -1122,10 +1114,10 @@ namespace MiriLia
 
                 pointTime = pointTime.AddSeconds(CurrentReadRecordHeader.RecordFrequency);
             }
-            double voltage_max_f = (double)voltageMax * 0.001;
-            double current_max_f = (double)currentMax * 0.0001;
-            double voltage_min_f = (double)voltageMin * 0.001;
-            double current_min_f = (double)currentMin * 0.0001;
+            double voltage_max_f = voltageMax * 0.001;
+            double current_max_f = currentMax * 0.0001;
+            double voltage_min_f = voltageMin * 0.001;
+            double current_min_f = currentMin * 0.0001;
 
             #region Auto Scaling ProportionedToMinimumUnit ,Minimum Unit is 0.1V or 0.1A
             // Maxima round up and minima round down to 0.1. For example a voltage range of 4.93 to
@@ -1445,7 +1437,6 @@ namespace MiriLia
             if (serialPort1.BytesToRead > 0)
             {
                 Thread.Sleep(2);
-                buff = null;
                 buff = serialPort1.ReadExisting();
             }
         }
@@ -1467,9 +1458,7 @@ namespace MiriLia
                 //在Main线程中强制设定线程语言格式等价于.CHS，但是子线程需要重新设定
                 if (SystemForceLanguageEnable == true)
                 {
-                    CultureInfo ci;
-                    ci = new CultureInfo(SystemForceLanguage); 
-                    Thread.CurrentThread.CurrentUICulture = ci;
+                    Thread.CurrentThread.CurrentUICulture = new CultureInfo(SystemForceLanguage);
                 }
                 pdListenerForm.PDPacketListView_Init();
                 if (ShowGoodCRCMessage)
@@ -1646,7 +1635,6 @@ namespace MiriLia
                             // counted nor saved.
                             if (pdPacket.MessageType == PDMessageType.PD_DATA_MESSAGE_SOURCE_CAPABILITY)
                             {
-                                LstSrcCapabilityMsg = null;
                                 LstSrcCapabilityMsg = new PDPacket(PacketsBuff[totalPacketCount], resourceManager);
                             }
                             Action b = () =>
@@ -1719,7 +1707,7 @@ namespace MiriLia
                         if (fileName == null)
                             return;
 
-                        byte[] buff = new byte[20];
+                        byte[] buff;
                         System.IO.FileStream fs = null;
                         BinaryWriter bw;
                         ByteStructConverter bsc;
@@ -1849,8 +1837,7 @@ namespace MiriLia
                 saveFileDialog1.RestoreDirectory = true;
                 if (saveFileDialog1.ShowDialog() == DialogResult.OK)
                 {
-                    fileName = saveFileDialog1.FileName.ToString();
-                    string FName = fileName.Substring(fileName.LastIndexOf("\\") + 1);
+                    fileName = saveFileDialog1.FileName;
                 }
             }
             return fileName;
@@ -1893,12 +1880,10 @@ namespace MiriLia
                 bsc = new ByteStructConverter();
                 try
                 {
-                    byte[] buff = new byte[20];
-
                     // Record file layout: 15360 raw sample bytes, then the first 8 bytes of the
                     // marshalled header. 打开离线数据文件ToolStripMenuItem_Click reads the same layout.
                     bw.Write(CurrentReadRecord, 0, Constants.RecordMaxLength);
-                    buff = bsc.StructToBytes(CurrentReadRecordHeader);
+                    byte[] buff = bsc.StructToBytes(CurrentReadRecordHeader);
                     bw.Write(buff, 0, 8);
                 }
                 catch (System.Exception error)
@@ -1989,7 +1974,7 @@ namespace MiriLia
             }
             try
             {
-                Process p = Process.Start(path);
+                Process.Start(path);
             }
             catch
             {
@@ -1998,8 +1983,7 @@ namespace MiriLia
         }
         private void 版本信息ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            string temp = null;
-            temp = resourceManager.GetString("VersionInfoMessageBox_SoftwareVersion") + ": " + System.Windows.Forms.Application.ProductVersion.ToString() + " Build" + Constants.BuildDate + "\n";
+            string temp = resourceManager.GetString("VersionInfoMessageBox_SoftwareVersion") + ": " + System.Windows.Forms.Application.ProductVersion + " Build" + Constants.BuildDate + "\n";
             temp += resourceManager.GetString("VersionInfoMessageBox_TagetVersion") + ": ";
             if (FWVersion == null)
             {
@@ -2028,7 +2012,7 @@ namespace MiriLia
             {
                 temp += FWVersion;
             }
-            temp = temp + "-->" + System.Windows.Forms.Application.ProductVersion.ToString() + "\r\n";
+            temp = temp + "-->" + System.Windows.Forms.Application.ProductVersion + "\r\n";
             temp = temp + resourceManager.GetString("Contine") + "?";
 
             if (MessageBox.Show(temp, resourceManager.GetString("FirmwareUpdate"), MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.No)
@@ -2063,7 +2047,7 @@ namespace MiriLia
             }
 
             ef.TargetOringinalVersionLabel.Text = resourceManager.GetString("FirmwareUpdateTargetOriginalVersion") + ": " + TargetOrgVer;
-            ef.VersionToBeFlashedLabel.Text = resourceManager.GetString("FirmwareUpdateTo") + ": " + System.Windows.Forms.Application.ProductVersion.ToString();
+            ef.VersionToBeFlashedLabel.Text = resourceManager.GetString("FirmwareUpdateTo") + ": " + System.Windows.Forms.Application.ProductVersion;
             ef.StatusLabel.Text = resourceManager.GetString("FirmwareUpdateStatusWaitingForBoot");
             System.Windows.Forms.Application.DoEvents();
             
@@ -2295,7 +2279,7 @@ namespace MiriLia
             ByteStructConverter bsc = new ByteStructConverter();
             // Each packet takes 48 bytes on disk: 40 frame bytes and 8 bus-info bytes. A 4800-byte
             // file gives 100 packets. The count is capped at the buffer's 100000 slots.
-            int totalSize = (int)Math.Min(fs.Length / 48, (long)PacketsBuff.Length);
+            int totalSize = (int)Math.Min(fs.Length / 48, PacketsBuff.Length);
             byte[] buff = new byte[20];
             for (int i = 0;i< totalSize;i++)
             {
@@ -2306,7 +2290,6 @@ namespace MiriLia
                 br.Read(buff, 0, 8);
                 // The bus-info struct is rebuilt from 8 bytes. buff has 20 bytes, and bytes past 8
                 // stay zero.
-                PacketsBusInfo[i] = new PD_Packet_BusInfo_t();
                 PacketsBusInfo[i] = (PD_Packet_BusInfo_t)bsc.BytesToStruct(buff, typeof(PD_Packet_BusInfo_t));
             }
             br.Close();
@@ -2343,7 +2326,6 @@ namespace MiriLia
                 PDPacket pdPacket = new PDPacket(PacketsBuff[i], resourceManager);
                 if (pdPacket.MessageType == PDMessageType.PD_DATA_MESSAGE_SOURCE_CAPABILITY)
                 {
-                    LstSrcCapabilityMsg = null;
                     LstSrcCapabilityMsg = new PDPacket(PacketsBuff[i], resourceManager);
                 }
                 rowList.Text = string.Format("{0}", i + 1);

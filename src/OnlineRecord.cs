@@ -76,7 +76,7 @@ namespace MiriLia
             int i;
             if (TotalNum == 0) return;
 
-            DateTime pointTime = new DateTime(2013, 4, 1, 0, 0, 0); ;
+            DateTime pointTime = new DateTime(2013, 4, 1, 0, 0, 0);
 
             ChartForOutput.Series["电压"].Points.Clear();
             ChartForOutput.Series["电流"].Points.Clear();
@@ -171,10 +171,10 @@ namespace MiriLia
         private void OnlineRecordMainThread()
         {
             DataPointStruct box;
-            box.Voltage = (float)0;
-            box.Current = (float)0;
-            box.Capacity = (float)0;
-            box.Energy = (float)0;
+            box.Voltage = 0;
+            box.Current = 0;
+            box.Capacity = 0;
+            box.Energy = 0;
 
             int prevSecond = DateTime.Now.Second;
 
@@ -282,15 +282,13 @@ namespace MiriLia
         public double GetCapacityPercentageAtIndex(int index)
         {
             int TotalNum = DataPoints.Count;
-            double CapPec = ((DataPointStruct)DataPoints[index]).Capacity / ((DataPointStruct)DataPoints[TotalNum - 1]).Capacity;
-            return CapPec;
+            return ((DataPointStruct)DataPoints[index]).Capacity / ((DataPointStruct)DataPoints[TotalNum - 1]).Capacity;
         }
 
         public double GetEnergyPercentageAtIndex(int index)
         {
             int TotalNum = DataPoints.Count;
-            double EnergyPec = ((DataPointStruct)DataPoints[index]).Energy / ((DataPointStruct)DataPoints[TotalNum - 1]).Energy;
-            return EnergyPec;
+            return ((DataPointStruct)DataPoints[index]).Energy / ((DataPointStruct)DataPoints[TotalNum - 1]).Energy;
         }
 
         /// <summary>
@@ -298,7 +296,6 @@ namespace MiriLia
         /// </summary>
         public int GetTimeInSecAtIndex(int index)
         {
-            int TotalNum = DataPoints.Count;
             return index;
         }
 
@@ -319,8 +316,8 @@ namespace MiriLia
             ChartForOutput.Series["能量占比"].Points.Clear();
 
             // Thresholds arrive in mA, so 100 becomes 0.1 A.
-            StartCurrent = ((double)startCurrent) / 1000.0;
-            StopCurrent = ((double)stopCurrent) / 1000.0;
+            StartCurrent = startCurrent / 1000.0;
+            StopCurrent = stopCurrent / 1000.0;
             LowCurrentCutoffDelay = lowCurrentCutoffDelay;
 
             Timeout = timeOut;

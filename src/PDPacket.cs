@@ -88,10 +88,10 @@ namespace MiriLia
         {
             // The header is little-endian: byte 1 is the high byte. Example: bytes 61 11 give
             // 0x1161.
-            this.MessageHeader = (ushort)(((ushort)this.Packet[1]) << 8 | (ushort)this.Packet[0]);
+            this.MessageHeader = (ushort)(this.Packet[1] << 8 | this.Packet[0]);
             // 0xFFFE is a marker for a hard reset, not a real header. No other field is decoded
             // for it, and the raw-data text is empty because PacketLength is 0.
-            if (this.MessageHeader == (ushort)0xFFFE)
+            if (this.MessageHeader == 0xFFFE)
             {
                 this.PacketLength = 0;
                 this.IsHardResetMessage = true;
@@ -222,7 +222,7 @@ namespace MiriLia
             }
             #endregion
             // Bits 9-11 give the message ID (0-7). Example: 0x1161 gives 0.
-            this.MessageID = (ushort)((ushort)(this.MessageHeader & 0xE00) >> 9);
+            this.MessageID = (ushort)((this.MessageHeader & 0xE00) >> 9);
         }
         /// <summary>
         /// The text depends on MessageType and IsDataMessage together. A type code not in the
@@ -468,7 +468,7 @@ namespace MiriLia
         /// </summary>
         private UInt32 ReadU32FromBuff(int offset)
         {
-            return (UInt32)(((UInt32)this.Packet[offset]) |
+            return ((UInt32)this.Packet[offset] |
                 ((UInt32)this.Packet[offset + 1] << 8) |
                 ((UInt32)this.Packet[offset + 2] << 16) |
                 ((UInt32)this.Packet[offset + 3] << 24));
