@@ -647,7 +647,7 @@ namespace MiriLia
             Byte_Array_Cat(CRC_data, b, Constatnts.sizeofScreen2 + Constatnts.sizeofScreen1 + Constatnts.sizeofScreen3 + Constatnts.sizeofScreen4, Constatnts.sizeofClock);
             bw.Write(b, 0, Constatnts.sizeofClock);
 
-            int remainderByte = 2036 - usedByte;
+            int remainderByte = CRC_data.Length - usedByte;
             byte[] extra = new byte[remainderByte];
             Byte_Array_Zero(extra);
             // The zero block runs from offset 72 to 2035 (2036 − 72 = 1964 bytes), so the CRC
@@ -658,7 +658,7 @@ namespace MiriLia
             // The CRC covers bytes 0–2035, the same bytes already written: the 72 theme bytes,
             // then zeros, because a new byte array starts zero-filled and only its first 72 bytes
             // are copied into.
-            UInt32 CRC_value = GetCRC32(CRC_data, 2032 + 4);
+            UInt32 CRC_value = GetCRC32(CRC_data, CRC_data.Length);
             byte[] CRC_value_byte = new byte[4];
             // Stored low byte first, so 0x12345678 is written as 78 56 34 12.
             CRC_value_byte[0] = (byte)(CRC_value & 0xFF);

@@ -2218,7 +2218,7 @@ namespace MiriLia
                     }
                 }
                 Thread.Sleep(2);
-                if (index == 8192)
+                if (index == buff.Length)
                     break;
                 if (DateTime.Now > deadline)
                 {
