@@ -136,7 +136,7 @@ namespace MiriLia
             public Int32 Reserved32_2;
         }
 
-        public class Constatnts
+        public class Constants
         {
             /// <summary>
             /// Each size must equal the byte length of its explicit layout: three 16-byte blocks
@@ -493,15 +493,15 @@ namespace MiriLia
             MainForm.ByteStructConverter conv = new MainForm.ByteStructConverter();
             // Blocks are read in the same order Save_Theme_To_File writes them: screens 1 to 4,
             // then the clock, 72 bytes in all.
-            br.Read(b, 0, Constatnts.sizeofScreen1);
+            br.Read(b, 0, Constants.sizeofScreen1);
             Screen1_Theme = (USBMeterStyle_BigVoltCurtCapacityEnergyGroupTempTime_Color_t)conv.BytesToStruct(b, typeof(USBMeterStyle_BigVoltCurtCapacityEnergyGroupTempTime_Color_t));
-            br.Read(b, 0, Constatnts.sizeofScreen2);
+            br.Read(b, 0, Constants.sizeofScreen2);
             Screen2_Theme = (USBMeterStyle_DMDPVoltageCurrentPower_Color_t)conv.BytesToStruct(b, typeof(USBMeterStyle_DMDPVoltageCurrentPower_Color_t));
-            br.Read(b, 0, Constatnts.sizeofScreen3);
+            br.Read(b, 0, Constants.sizeofScreen3);
             Screen3_Theme = (USBMeterStyle_TimePlatformEneryCapacityDate_Color_t)conv.BytesToStruct(b, typeof(USBMeterStyle_TimePlatformEneryCapacityDate_Color_t));
-            br.Read(b, 0, Constatnts.sizeofScreen4);
+            br.Read(b, 0, Constants.sizeofScreen4);
             Screen4_Theme = (USBMeterStyle_BigVoltCurtPowerTemp_Color_t)conv.BytesToStruct(b, typeof(USBMeterStyle_BigVoltCurtPowerTemp_Color_t));
-            br.Read(b, 0, Constatnts.sizeofClock);
+            br.Read(b, 0, Constants.sizeofClock);
             Clock_Theme = (Digital_Clock_Color_t)conv.BytesToStruct(b, typeof(Digital_Clock_Color_t));
             br.Close();
             fs.Close();
@@ -616,7 +616,7 @@ namespace MiriLia
             MainForm.ByteStructConverter conv = new MainForm.ByteStructConverter();
 
             // 16 + 16 + 16 + 12 + 12 = 72 theme bytes at the start of the file.
-            int usedByte = Constatnts.sizeofScreen1 + Constatnts.sizeofScreen2 + Constatnts.sizeofScreen3 + Constatnts.sizeofScreen4 + Constatnts.sizeofClock;
+            int usedByte = Constants.sizeofScreen1 + Constants.sizeofScreen2 + Constants.sizeofScreen3 + Constants.sizeofScreen4 + Constants.sizeofClock;
 
             byte[] b = new byte[20];
             byte[] CRC_data = new byte[2036];
@@ -624,28 +624,28 @@ namespace MiriLia
             Byte_Array_Zero(b);
             b = conv.StructToBytes(Screen1_Theme);
             // The blocks start at offsets 0, 16, 32, 48 and 60 in the file and in CRC_data.
-            Byte_Array_Cat(CRC_data, b, 0, Constatnts.sizeofScreen1);
-            bw.Write(b, 0, Constatnts.sizeofScreen1);
+            Byte_Array_Cat(CRC_data, b, 0, Constants.sizeofScreen1);
+            bw.Write(b, 0, Constants.sizeofScreen1);
 
             Byte_Array_Zero(b);
             b = conv.StructToBytes(Screen2_Theme);
-            Byte_Array_Cat(CRC_data, b, Constatnts.sizeofScreen1, Constatnts.sizeofScreen2);
-            bw.Write(b, 0, Constatnts.sizeofScreen2);
+            Byte_Array_Cat(CRC_data, b, Constants.sizeofScreen1, Constants.sizeofScreen2);
+            bw.Write(b, 0, Constants.sizeofScreen2);
 
             Byte_Array_Zero(b);
             b = conv.StructToBytes(Screen3_Theme);
-            Byte_Array_Cat(CRC_data, b, Constatnts.sizeofScreen2 + Constatnts.sizeofScreen1, Constatnts.sizeofScreen3);
-            bw.Write(b, 0, Constatnts.sizeofScreen3);
+            Byte_Array_Cat(CRC_data, b, Constants.sizeofScreen2 + Constants.sizeofScreen1, Constants.sizeofScreen3);
+            bw.Write(b, 0, Constants.sizeofScreen3);
 
             Byte_Array_Zero(b);
             b = conv.StructToBytes(Screen4_Theme);
-            Byte_Array_Cat(CRC_data, b, Constatnts.sizeofScreen2 + Constatnts.sizeofScreen1 + Constatnts.sizeofScreen3, Constatnts.sizeofScreen4);
-            bw.Write(b, 0, Constatnts.sizeofScreen4);
+            Byte_Array_Cat(CRC_data, b, Constants.sizeofScreen2 + Constants.sizeofScreen1 + Constants.sizeofScreen3, Constants.sizeofScreen4);
+            bw.Write(b, 0, Constants.sizeofScreen4);
 
             Byte_Array_Zero(b);
             b = conv.StructToBytes(Clock_Theme);
-            Byte_Array_Cat(CRC_data, b, Constatnts.sizeofScreen2 + Constatnts.sizeofScreen1 + Constatnts.sizeofScreen3 + Constatnts.sizeofScreen4, Constatnts.sizeofClock);
-            bw.Write(b, 0, Constatnts.sizeofClock);
+            Byte_Array_Cat(CRC_data, b, Constants.sizeofScreen2 + Constants.sizeofScreen1 + Constants.sizeofScreen3 + Constants.sizeofScreen4, Constants.sizeofClock);
+            bw.Write(b, 0, Constants.sizeofClock);
 
             int remainderByte = CRC_data.Length - usedByte;
             byte[] extra = new byte[remainderByte];

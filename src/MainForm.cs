@@ -102,14 +102,14 @@ namespace MiriLia
                     Marshal.FreeHGlobal(buffer);
                 }
             }
-            public Object BytesToStruct(byte[] bytes, Type strcutType)
+            public Object BytesToStruct(byte[] bytes, Type structType)
             {
-                int size = Marshal.SizeOf(strcutType);
+                int size = Marshal.SizeOf(structType);
                 IntPtr buffer = Marshal.AllocHGlobal(size);
                 try
                 {
                     Marshal.Copy(bytes, 0, buffer, size);
-                    return Marshal.PtrToStructure(buffer, strcutType);
+                    return Marshal.PtrToStructure(buffer, structType);
                 }
                 finally
                 {
@@ -1044,7 +1044,7 @@ namespace MiriLia
             int voltageMax = 0, currentMax = 0;
             // Starts at 0xFFFF, above any real sample, so the first sample sets the minimum.
             int voltageMin = 0xFFFF, currentMin = 0xFFFF;
-            int captrueTimeInSec = 0, locationIndexInSec = 0;
+            int captureTimeInSec = 0, locationIndexInSec = 0;
             // Samples per hour when each point spans RecordFrequency seconds. For example, a
             // frequency of 2 gives 1800, so each point adds current / 1800 Ah.
             float onesecTime = 3600f / CurrentReadRecordHeader.RecordFrequency;
@@ -1095,7 +1095,7 @@ namespace MiriLia
                 meter_current = cur * 1e-4;
                 // Time of this point from the start. After the loop it holds the time of the last
                 // point, which sets the axis interval and the summary duration.
-                captrueTimeInSec = i * CurrentReadRecordHeader.RecordFrequency;
+                captureTimeInSec = i * CurrentReadRecordHeader.RecordFrequency;
                 locationIndexInSec = i + 1;
 
                 // Running totals up to this point, so the first is zero and the last equals the
@@ -1159,11 +1159,11 @@ namespace MiriLia
             chart.ChartAreas[0].AxisX.IntervalType = DateTimeIntervalType.Seconds;
             // Integer division into five steps. For example, 3600 s of data gives a grid every 720
             // s.
-            chart.ChartAreas[0].AxisX.Interval = captrueTimeInSec / 5;
+            chart.ChartAreas[0].AxisX.Interval = captureTimeInSec / 5;
             chart.ChartAreas[0].AxisX.IsMarginVisible = false;
             // Up to one day, labels show time of day. Longer records switch to a day-and-hour
             // format.
-            if (captrueTimeInSec <= 86400)
+            if (captureTimeInSec <= 86400)
             {
                 chart.ChartAreas[0].AxisX.LabelStyle.Format = "HH:mm:ss";
             }
@@ -1172,7 +1172,7 @@ namespace MiriLia
                 chart.ChartAreas[0].AxisX.LabelStyle.Format = "dd HH:mm";
             }
             UpdateRecordMetaData(CurrentReadRecordHeader.RecordFrequency, locationIndexInSec);
-            UpdateRecordSummaryData(Capacity, Energy, captrueTimeInSec);
+            UpdateRecordSummaryData(Capacity, Energy, captureTimeInSec);
             // Cursor readout and export then use this form's arrays, not the online record's.
             IsChartPrintedByOnlineRecord = false;
         }
@@ -1642,7 +1642,7 @@ namespace MiriLia
                                 ListViewItem rowList = new ListViewItem();
                                 rowList.Text = string.Format("{0}", totalPacketCount + 1);
                                 rowList.SubItems.Add(pdPacket.MessageTypeString);
-                                rowList.SubItems.Add(pdPacket.MessageBreif);
+                                rowList.SubItems.Add(pdPacket.MessageBrief);
                                 string busInfo = string.Format("{0:0.000}V {1:0.000}A", USBMeterData.Voltage, USBMeterData.Current);
 
 
@@ -2330,7 +2330,7 @@ namespace MiriLia
                 }
                 rowList.Text = string.Format("{0}", i + 1);
                 rowList.SubItems.Add(pdPacket.MessageTypeString);
-                rowList.SubItems.Add(pdPacket.MessageBreif);
+                rowList.SubItems.Add(pdPacket.MessageBrief);
                 string busInfo = string.Format("{0:0.000}V {1:0.000}A", PacketsBusInfo[i].Voltage,PacketsBusInfo[i].Current);
                 rowList.SubItems.Add(busInfo);
                 rowList.SubItems.Add(pdPacket.MessageTime);

@@ -42,7 +42,7 @@ namespace MiriLia
 
         private MainForm ParentForm;
 
-        private bool StopppedFlag = false;
+        private bool StoppedFlag = false;
 
         private double StartCurrent;        // 起始电流
         private double StopCurrent;         // 停止电流
@@ -217,7 +217,7 @@ namespace MiriLia
                     
                         // Skips sampling in the same pass as a stop. The flag is cleared further
                         // down.
-                        if (!StopppedFlag)
+                        if (!StoppedFlag)
                         {
                             box.Voltage = ParentForm.USBMeterData.Voltage;
                             box.Current = ParentForm.USBMeterData.Current;
@@ -266,9 +266,9 @@ namespace MiriLia
                 }
             
                 // Clears the running totals after a stop so the next record starts from zero.
-                if (StopppedFlag)
+                if (StoppedFlag)
                 {
-                    StopppedFlag = false;
+                    StoppedFlag = false;
                     box.Capacity = 0;
                     box.Energy = 0;
                 }
@@ -333,7 +333,7 @@ namespace MiriLia
         {
             DetailedStatus = MainForm.OnlineRecordStatus.Stopped;
             ParentForm.UpdateOnlineRecordStatus(DetailedStatus);
-            StopppedFlag = true;
+            StoppedFlag = true;
         }
 
         public void SaveRecordTo(string filePath)

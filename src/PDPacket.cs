@@ -316,7 +316,7 @@ namespace MiriLia
         /// Builds a one-line summary from localized format strings. Hard reset returns before any
         /// role is built.
         /// </summary>
-        public string MessageBreif
+        public string MessageBrief
         {
             get
             {

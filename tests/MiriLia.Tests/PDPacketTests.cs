@@ -142,7 +142,7 @@ namespace MiriLia.Tests
             var p = Packet(header, Sop, object0);
             Assert.Equal(header >= 0x1000, p.IsDataMessage);
             Assert.Equal(typeText, p.MessageTypeString);
-            Assert.Equal(brief, p.MessageBreif);
+            Assert.Equal(brief, p.MessageBrief);
         }
 
         // Objects bits 12-14, message ID 9-11, power role 8, revision 6-7 (0xC0 unknown), data role 5.
@@ -171,7 +171,7 @@ namespace MiriLia.Tests
         {
             var p = Packet(0x0161, (byte)sop);
             var header = p.GetMessageHeaderDataObjectListViewItems(p.MessageHeader);
-            Assert.Equal(new object[] { role, sopType, who + " confirms receipt (GoodCRC)" }, new object[] { p.InitiatorDataRole, p.IsSOPMessage, p.MessageBreif });
+            Assert.Equal(new object[] { role, sopType, who + " confirms receipt (GoodCRC)" }, new object[] { p.InitiatorDataRole, p.IsSOPMessage, p.MessageBrief });
             Assert.Equal(sopType ? new[] { "Cable Plug", "Reserved" } : new[] { "Source", "DFP" }, new[] { header[3].SubItems[2].Text, header[5].SubItems[2].Text });
         }
 
@@ -181,7 +181,7 @@ namespace MiriLia.Tests
             var p = Packet(0xFFFE, Sop, 0x0001912CU);
             Assert.Equal(new object[] { true, PDMessageType.PD_HARDRESET, false, 0, PDMessageHeaderRevision.Unknown, PDMessagePowerRole.Unknown, PDMessageDataRole.Unknown },
                 new object[] { p.IsHardResetMessage, p.MessageType, p.IsDataMessage, p.PacketLength, p.Revision, p.InitiatorPowerRole, p.InitiatorDataRole });
-            Assert.Equal(new[] { "Hard Reset", "Hard reset requested", "" }, new[] { p.MessageTypeString, p.MessageBreif, p.GetPacketRAWDataString() });
+            Assert.Equal(new[] { "Hard Reset", "Hard reset requested", "" }, new[] { p.MessageTypeString, p.MessageBrief, p.GetPacketRAWDataString() });
             Assert.Equal("Pink", p.MessageIdentifyColor.Name);
         }
 
